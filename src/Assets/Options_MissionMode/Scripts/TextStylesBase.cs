@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class TextStylesBase : MonoBehaviour
+{
+    public TStyle[] styles;
+}

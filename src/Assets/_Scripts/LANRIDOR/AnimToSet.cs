@@ -1,0 +1,10 @@
+using UnityEngine;
+
+struct AnimToSet
+{
+    public Animator animator;
+    public string name;
+    public bool boolValue;
+    public int intValue;
+    public float floatValue;
+}

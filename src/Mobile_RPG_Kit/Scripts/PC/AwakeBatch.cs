@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class AwakeBatch : MonoBehaviour {
+
+	void Awake(){
+		StaticBatchingUtility.Combine(this.gameObject);
+	}
+	
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.SocialPlatforms;
+
+public class GameCenterInit : MonoBehaviour {
+
+    private void Awake()
+    {
+    }
+}
