@@ -37,6 +37,7 @@ public class SettingsManager : MonoBehaviour
 
     void Awake()
     {
+        LoadPlayerPrefs();
     }
 
 

@@ -1,3 +1,4 @@
+using LANRIDOR;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,4 +1,5 @@
 using System;
+using LANRIDOR;
 using UnityEngine;
 
 //магазин возрастов
@@ -145,7 +146,7 @@ public class AgesShop : ShopPanel
     //загружаем имя абилки, выбранный возраст и купленные возрасты из типов PlayerPrefs
     void LoadPlayerPrefs()
     {
-        ageAbility.selected = PlayerPrefs.GetInt("Customizable_" + ageAbility.GetType() + "_selected");
+        selectedAge = ageAbility.selected = PlayerPrefs.GetInt("Customizable_" + ageAbility.GetType() + "_selected");
         ageItems[0].bought = true;
         for (int i = 1; i < ageItems.Length; i++)
         {

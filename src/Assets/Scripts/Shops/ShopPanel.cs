@@ -6,6 +6,17 @@ public class ShopPanel : MonoBehaviour
     //флаг: была ли панель проинициализирована
     protected bool initialized;
 
+    void OnEnable()
+    {
+        Initialize();
+        OnOpen();
+    }
+
+    void OnDisable()
+    {
+        OnClose();
+    }
+
     public virtual void Initialize()
     {
         

@@ -25,7 +25,7 @@ public class Spray : MonoBehaviour {
 
 		animal = col.GetComponent<Animal>();
 		
-		if(animal != null && animal.side == Side.PEACEFUL){
+		if(animal != null && animal.side == Animal.Side.Neutral){
 			moveAbility = animal.GetAbility<MoveAbility>();
 			health = animal.GetAbility<Health>();
 			if(attackCoroutine != null) { StopCoroutine(attackCoroutine); moveAbility.speedMultiplyer *= 2; }

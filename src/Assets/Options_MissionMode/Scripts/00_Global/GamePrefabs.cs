@@ -123,6 +123,7 @@ public class GamePrefabs : MonoBehaviour
                 spawned.RemoveAt(checkIndex);
                 checkIndex--;
             }
+            checkIndex++;
         }
     }
 

@@ -57,7 +57,8 @@ public class SuperAttackAbility : ActiveAbility
 
                     if (health != null)
                     {
-                        health.ApplyDamage(25 + level * 10, true);
+                        if (health.ApplyDamage(25 + level * 10, true) && playerAbility)
+                            AttackAbility.CountKill(animal);
 
                         if (playerAbility)
                         {

@@ -201,7 +201,7 @@ public class UIController : MonoBehaviour
     }
 
     Coroutine fadeCoroutine;
-    public void FadeTo (Color color, float duration)
+    public void FadeTo (Color color, float duration = 1)
     {
         if(fadeCoroutine != null)
         {

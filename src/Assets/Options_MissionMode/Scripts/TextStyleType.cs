@@ -1,0 +1,6 @@
+public enum TextStyleType
+{
+    Header,
+    Normal,
+    Small
+}

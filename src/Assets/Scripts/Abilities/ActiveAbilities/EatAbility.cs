@@ -1,0 +1,64 @@
+using UnityEngine;
+
+//поедание: кусает еду в зоне досягаемости
+public class EatAbility : ActiveAbility
+{
+    public PlayerTriggerCollider triggerCollider;
+    public float biteDamage = 1;
+    public float satietyPerSize = 20;
+
+    public Food food;
+    GameObject foodItem;
+
+    public override void AbilityStart()
+    {
+        base.AbilityStart();
+
+        triggerCollider.itemCheckers.Add(this);
+    }
+
+    public override bool CheckItem(GameObject item)
+    {
+        if (!item.CompareTag("food"))
+            return false;
+
+        food = Food.Check(item);
+        foodItem = item;
+        AddActivator(item);
+        return true;
+    }
+
+    public override void UncheckItem(GameObject item)
+    {
+        if (RemoveActivator(item))
+        {
+            food = null;
+        }
+    }
+
+    public override void Act()
+    {
+        base.Act();
+
+        if (food == null)
+            return;
+
+        animal.animator.SetTrigger("eat");
+        food.Eat(this, biteDamage * (level + 1));
+
+        if (food.progress >= 1)
+        {
+            RemoveActivator(foodItem);
+            food = null;
+        }
+    }
+
+    //еда съедена целиком
+    public void Ate(float size)
+    {
+        GetAbility<Satiety>().Value += size * satietyPerSize;
+
+        if (playerAbility)
+            Mission.Progress(TaskType.Eat, 1);
+    }
+}

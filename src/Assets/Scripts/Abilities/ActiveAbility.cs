@@ -1,0 +1,24 @@
+using UnityEngine.UI;
+
+//абилка с кнопкой: кнопка видна, пока абилка активна
+public class ActiveAbility : Ability
+{
+	public Button button;
+	public btnCd buttonCoolDown;
+
+	public override void AbilityStart()
+	{
+		if (button != null)
+			button.onClick.AddListener(Act);
+		base.AbilityStart();
+	}
+
+	protected override void UpdateState()
+	{
+		base.UpdateState();
+		if (playerAbility && button != null)
+			button.gameObject.SetActive(active);
+	}
+
+	protected virtual void Update() { }
+}

@@ -1,0 +1,12 @@
+//союзник: следует за лидером
+public class AllyAbility : Ability
+{
+	public bool isAlly;
+
+	public void SetAlly(Animal leader)
+	{
+		isAlly = true;
+		animal.side = leader.side;
+		GetAbility<PathFindAbility>().target = leader.transform;
+	}
+}

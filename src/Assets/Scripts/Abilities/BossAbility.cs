@@ -1,0 +1,4 @@
+//метка босса (человек)
+public class BossAbility : Ability
+{
+}

@@ -1,0 +1,4 @@
+//полёт
+public class FlyAbility : MoveAbility
+{
+}

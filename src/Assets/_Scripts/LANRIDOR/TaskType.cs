@@ -1,0 +1,12 @@
+public enum TaskType
+{
+    None,
+    Eat,
+    KillPeacefulAnimal,
+    KillPredator,
+    KillBoss,
+    MoveFemaleToHome,
+    MakeAChild,
+    GrowAChild,
+    GrowCockroach
+}

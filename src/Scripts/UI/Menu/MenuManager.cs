@@ -1,0 +1,30 @@
+using UnityEngine;
+
+namespace LANRIDOR
+{
+    public enum CounterType { Scores, Crystals, Xp }
+
+    public class MenuManager : MonoBehaviour
+    {
+        public int scores;
+        public int crystals;
+        public int xp;
+
+        void Awake()
+        {
+            LoadCounters();
+        }
+
+        void Update()
+        {
+            scores = PlayerPrefs.GetInt("scores", 0);
+        }
+
+        void LoadCounters()
+        {
+            scores = PlayerPrefs.GetInt("scores", 0);
+            crystals = PlayerPrefs.GetInt("crystals", 0);
+            xp = PlayerPrefs.GetInt("xp", 0);
+        }
+    }
+}
