@@ -74,10 +74,11 @@ public class SmoothFollow : MonoBehaviour {
 	}
 
 	public void UpdateMaterials(){
-
+		materials = new List<Material>();
+		foreach (Renderer r in transparentRenderers) materials.Add(r.material);
 	}
 
 	void SetTransparency(float transparency){
-
+		foreach (Material m in materials) { Color c = m.color; c.a = transparency; m.color = c; }
 	}
 }

@@ -15,6 +15,7 @@ public class TestAds : MonoBehaviour {
     void Start()
     {
         charText.text = "Загрузка данных..\n";
+        LANRIDORCloud.AddOnLoadListener(OnLoad);
     }
 
     void OnEnable()

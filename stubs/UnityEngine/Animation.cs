@@ -1,0 +1,60 @@
+// Stand-in for Unity's animation systems (nothing is animated: parameters and play state are kept).
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum AnimatorUpdateMode { Normal = 0, AnimatePhysics = 1, UnscaledTime = 2 }
+
+    // Keeps its parameters; as in Unity, GetBool reads a trigger's state.
+    public class Animator : Behaviour
+    {
+        public AnimatorUpdateMode updateMode;
+        readonly Dictionary<string, float> floats = new Dictionary<string, float>();
+        readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+
+        public void SetFloat(string name, float value) => floats[name] = value;
+        public float GetFloat(string name) => floats.TryGetValue(name, out float v) ? v : 0f;
+        public void SetBool(string name, bool value) => bools[name] = value;
+        public bool GetBool(string name) => bools.TryGetValue(name, out bool v) && v;
+        public void SetTrigger(string name) => bools[name] = true;
+        public void ResetTrigger(string name) => bools[name] = false;
+    }
+
+    public class AnimationClip : Object { }
+
+    public class AnimationState
+    {
+        public string name;
+        public float speed = 1f;
+        public float time;
+    }
+
+    // Legacy animation: remembers the playing clip name and the queue.
+    public class Animation : Behaviour
+    {
+        public AnimationClip clip;
+        readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
+        readonly Queue<string> queued = new Queue<string>();
+        [System.NonSerialized] string playing;
+
+        public AnimationState this[string name]
+        {
+            get
+            {
+                if (!states.TryGetValue(name, out var s)) states[name] = s = new AnimationState { name = name };
+                return s;
+            }
+        }
+
+        public bool IsPlaying(string name) => playing == name;
+        public bool Play() => clip != null && Play(clip.name);
+        public bool Play(string name) { playing = name; queued.Clear(); return true; }
+        public void CrossFade(string name, float fadeLength = 0.3f) => Play(name);
+
+        public AnimationState CrossFadeQueued(string name, float fadeLength = 0.3f)
+        {
+            if (playing == null) Play(name); else queued.Enqueue(name);
+            return this[name];
+        }
+    }
+}

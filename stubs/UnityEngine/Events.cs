@@ -1,0 +1,55 @@
+// Stand-in for Unity's events (UnityEvent, UnityAction) and the event-system data types.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+
+    // Listeners added at run time; as in Unity, Instantiate does not copy them.
+    [Serializable]
+    public class UnityEvent
+    {
+        List<UnityAction> calls;
+        public void AddListener(UnityAction call) => (calls ??= new List<UnityAction>()).Add(call);
+        public void RemoveListener(UnityAction call) => calls?.RemoveAll(c => c == call);
+        public void RemoveAllListeners() => calls?.Clear();
+        public void Invoke()
+        {
+            if (calls == null) return;
+            foreach (var c in calls.ToArray()) c();
+        }
+    }
+
+    [Serializable]
+    public class UnityEvent<T0>
+    {
+        List<UnityAction<T0>> calls;
+        public void AddListener(UnityAction<T0> call) => (calls ??= new List<UnityAction<T0>>()).Add(call);
+        public void RemoveListener(UnityAction<T0> call) => calls?.RemoveAll(c => c == call);
+        public void RemoveAllListeners() => calls?.Clear();
+        public void Invoke(T0 arg0)
+        {
+            if (calls == null) return;
+            foreach (var c in calls.ToArray()) c(arg0);
+        }
+    }
+}
+
+namespace UnityEngine.EventSystems
+{
+    public class BaseEventData { }
+
+    public class PointerEventData : BaseEventData
+    {
+        public Vector2 position { get; set; }
+        public Vector2 delta { get; set; }
+    }
+}
+
+namespace UnityEngine.SocialPlatforms
+{
+    // Imported by the game, nothing used.
+    public interface ILocalUser { }
+}

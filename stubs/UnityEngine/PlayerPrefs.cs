@@ -1,0 +1,22 @@
+// Stand-in for UnityEngine.PlayerPrefs: kept in memory for the life of the process.
+using System.Collections.Generic;
+
+namespace UnityEngine;
+
+public static class PlayerPrefs
+{
+    static readonly Dictionary<string, object> values = new();
+
+    static T Get<T>(string key, T defaultValue) => values.TryGetValue(key, out var v) && v is T t ? t : defaultValue;
+
+    public static int GetInt(string key, int defaultValue = 0) => Get(key, defaultValue);
+    public static float GetFloat(string key, float defaultValue = 0f) => Get(key, defaultValue);
+    public static string GetString(string key, string defaultValue = "") => Get(key, defaultValue);
+    public static void SetInt(string key, int value) => values[key] = value;
+    public static void SetFloat(string key, float value) => values[key] = value;
+    public static void SetString(string key, string value) => values[key] = value ?? "";
+    public static bool HasKey(string key) => values.ContainsKey(key);
+    public static void DeleteKey(string key) => values.Remove(key);
+    public static void DeleteAll() => values.Clear();
+    public static void Save() { }
+}
