@@ -15,10 +15,17 @@ public class Ability : MonoBehaviour
 	[System.NonSerialized]
 	public List<object> activators = new List<object>();
 	List<object> deactivators = new List<object>();
-	bool started;
+	bool started, enabledOnce;
 
 	public bool playerAbility { get { return animal is Player; } }
 	public bool inMenu { get { return SceneManager.GetActiveScene().buildIndex == 0; } }
+
+	//объект включили снова (BotManager прячет далёких ботов): его корутины остановлены, запускаем заново
+	void OnEnable()
+	{
+		if (enabledOnce && active) OnActivate();
+		enabledOnce = true;
+	}
 
 	public virtual void AbilityAwake() { }
 

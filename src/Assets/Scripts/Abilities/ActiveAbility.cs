@@ -20,5 +20,10 @@ public class ActiveAbility : Ability
 			button.gameObject.SetActive(active);
 	}
 
-	protected virtual void Update() { }
+	protected virtual void Update()
+	{
+		//уничтоженный объект (съеденная еда) больше не активирует
+		if (activators.RemoveAll(a => a is UnityEngine.Object o && o == null) > 0)
+			UpdateState();
+	}
 }

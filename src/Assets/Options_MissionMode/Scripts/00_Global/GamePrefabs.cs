@@ -114,12 +114,12 @@ public class GamePrefabs : MonoBehaviour
 
             if(spawned[checkIndex].go == null)
             {
+                usefulPoints.Add(spawned[checkIndex].point);
                 if(keepCount)
                 {
                     SpawnItem(usefulPoints.RandomItem());
                 }
 
-                usefulPoints.Add(spawned[checkIndex].point);
                 spawned.RemoveAt(checkIndex);
                 checkIndex--;
             }

@@ -368,6 +368,7 @@ namespace Adman {
         {
 			if (source != null) {
 				ChangeState (AdmanState.PlaybackResumed);
+				ChangeState (AdmanState.Playing);
 				source.UnPause ();
 				TogglePlaybackImage (AdmanState.Playing);
 				

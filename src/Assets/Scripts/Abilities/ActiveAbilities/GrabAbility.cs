@@ -49,6 +49,10 @@ public class GrabAbility : ActiveAbility
     {
         base.Update();
 
+        //туша съедена или уничтожена: нести больше нечего
+        if (carrying && carcass == null)
+            carrying = false;
+
         if (carrying && carcass != null)
         {
             carcass.transform.position = animal.transform.position + animal.transform.forward * carryDistance;

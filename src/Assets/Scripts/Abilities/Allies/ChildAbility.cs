@@ -54,6 +54,7 @@ public class ChildAbility : PassiveAbility
 		grown = true;
 
 		animal.transform.localScale *= growScale;
+		if (parent != null) parent.RemoveDeactivator(this);
 		if (GamePrefabs.Instance.childGrowUpParticles != null)
 			Instantiate(GamePrefabs.Instance.childGrowUpParticles, animal.transform.position, Quaternion.identity);
 	}

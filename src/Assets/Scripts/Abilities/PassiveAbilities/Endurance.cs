@@ -45,7 +45,7 @@ public class Endurance : StatAbility
 
 
         //если абилка не полет
-        if (!(move as FlyAbility))
+        if (move != null && !(move as FlyAbility))
             movingSpeed = move.moveDirection.y;
 
         if (movingSpeed > 0)

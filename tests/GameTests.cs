@@ -1,0 +1,210 @@
+using System.Linq;
+using LANRIDOR;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityStandardAssets.CrossPlatformInput;
+using Xunit;
+
+public class GameTests : SceneTest
+{
+    internal static Player P => Player.Instance;
+    internal static T Ab<T>() where T : Ability => P.GetAbility<T>();
+    static PlayerTriggerCollider Mouth => Find<PlayerTriggerCollider>();
+
+    // A bot of the game's world, by its prefab's name.
+    internal static Bot Bot(string name) => Object.FindObjectsOfType<Bot>().First(b => b.name == name + "(Clone)");
+
+    // A player can only press a button that is shown and not cooling down.
+    static void Click(Button button)
+    {
+        Assert.True(button.gameObject.activeInHierarchy && button.interactable);
+        button.onClick.Invoke();
+    }
+
+    static void Push(float horizontal, float vertical)
+    {
+        CrossPlatformInputManager.SetAxis("Horizontal", horizontal);
+        CrossPlatformInputManager.SetAxis("Vertical", vertical);
+    }
+
+    [Fact]
+    public void JoystickMovesTurnsAndAnimatesThePlayer()
+    {
+        Load(1);
+        Push(1, 1);
+        EngineHost.Run(1);
+
+        var v = P.rb.velocity;
+        Assert.Equal(2 * .707f, new Vector2(v.x, v.z).magnitude, 2);
+        Assert.Equal(90 * .707f, P.transform.eulerAngles.y, 0);
+        Assert.True(P.animator.GetFloat("moveForward") > .3f);
+    }
+
+    [Fact]
+    public void WallMoveSpendsEnduranceAndTheFallButtonDropsThePlayer()
+    {
+        Scenes.wallMovePlayer = true;
+        Load(1);
+        var fall = Ab<WallMoveAbility>().buttonFall;
+        Push(0, 1);
+        EngineHost.Run(1);
+
+        Assert.Equal(99, Ab<Endurance>().Value, 1);
+        Assert.Equal(new Vector3(0, -1, 1), P.rb.velocity);
+        Assert.False(P.rb.useGravity);
+        Assert.True(fall.activeSelf);
+
+        Click(fall.GetComponent<Button>());
+        EngineHost.Run(1); // falling: no surface move, no endurance spent
+        Assert.False(fall.activeSelf);
+        Assert.True(P.rb.useGravity);
+        Assert.Equal(99, Ab<Endurance>().Value, 1);
+    }
+
+    [Fact]
+    public void StatsRunDownHealAndForceSleepOverTime()
+    {
+        Load(1);
+        Ab<Health>().Value = 50;
+        Ab<Endurance>().Value = 50;
+        EngineHost.Run(4);
+
+        Assert.Equal(98, Ab<Satiety>().Value, 0);
+        Assert.Equal(52, Ab<Health>().Value, 0);
+        Assert.Equal(90, Ab<Endurance>().Value, 0);
+        Assert.Equal(.98f, Ab<Satiety>().statBar.FillAmount, 2);
+
+        Ab<Satiety>().Value = 0; // hungry: hurts, no healing
+        EngineHost.Run(4);
+        Assert.Equal(48, Ab<Health>().Value, 0);
+
+        Ab<Sleepinness>().Value = 6; // falls to 5 and the player falls asleep
+        EngineHost.Run(5);
+        Assert.Equal(0, Time.timeScale);
+    }
+
+    [Fact]
+    public void SprintSpeedsUpSpendsEnduranceAndStopsWhenItRunsLow()
+    {
+        Load(1);
+        var sprint = Ab<SprintAbility>();
+        Push(0, 1);
+        Click(sprint.button);
+        EngineHost.Run(1);
+        Assert.Equal(3, P.rb.velocity.z, 1);
+        Assert.Equal(95, Ab<Endurance>().Value, 0);
+
+        EngineHost.Run(19); // endurance down to 5
+        Assert.False(sprint.active);
+        Assert.False(sprint.button.interactable);
+        Assert.Equal(2, P.rb.velocity.z, 1);
+    }
+
+    [Fact]
+    public void SleepingAtHomeStopsTimeThenRestoresSleepinessAndHealth()
+    {
+        Load(1);
+        Ab<Health>().Value = 50;
+        Ab<Sleepinness>().Value = 40;
+        var sleep = Ab<SleepAbility>();
+        Enter(Mouth, Scenes.home);
+
+        Click(sleep.button);
+        EngineHost.Run(2);
+        Assert.Equal(0, Time.timeScale);
+        Assert.Equal(Color.black, UIController.Instance.fadeScreen.color);
+        Assert.True(UIController.Instance.progressBar.gameObject.activeSelf);
+
+        EngineHost.Run(6);
+        Assert.Equal(1, Time.timeScale);
+        Assert.Equal(100, Ab<Sleepinness>().Value, 0);
+        Assert.Equal(100, Ab<Health>().Value);
+    }
+
+    [Fact]
+    public void FightingHitsSuperAttacksWithCooldownAndCountsTheKill()
+    {
+        Load(1);
+        Mission.Instance.tasks[0] = new Task(TaskType.KillPredator, 1); // the first task is a kill
+        var spider = Bot("Spider").GetAbility<Health>();
+        var attack = Ab<AttackAbility>();
+        var super = Ab<SuperAttackAbility>();
+        Enter(Mouth, spider.animal.gameObject);
+        Click(attack.button);
+        Assert.Equal(50, spider.Value);
+        Assert.Equal(50f / 60, attack.enemyHealthBar.FillAmount, 3);
+
+        EngineHost.Step();
+        Click(super.button);
+        EngineHost.Step();
+        Assert.Equal(25, spider.Value);
+        Assert.Equal(75, Ab<Endurance>().Value, 0);
+        Assert.False(super.button.interactable);
+
+        for (int i = 0; i < 3; i++) Click(attack.button);
+        Assert.Equal(0, spider.Value);
+        Assert.Equal(50, GameManager.Instance.scores);
+    }
+
+    [Fact]
+    public void DeathLosesTheGameOrCountsTheAllyOutAndResurrectUndoesIt()
+    {
+        Load(1);
+        var female = Bot("Female");
+        Enter(Mouth, female.gameObject);
+        female.GetAbility<Health>().ApplyDamage(100, true);
+        Assert.Equal(0, PlayerPrefs.GetInt("alliesCount"));
+
+        Ab<Health>().ApplyDamage(100, false);
+        Assert.Equal(GameManager.GameState.Lose, GameManager.Instance.state);
+        Assert.True(GameManager.Instance.losePanel.activeSelf);
+        Assert.False(Ab<MoveAbility>().active);
+
+        Ab<Health>().Resurrect();
+        Assert.True(Ab<MoveAbility>().active);
+        Assert.Equal(100, Ab<Health>().Value);
+    }
+
+    [Fact]
+    public void ADeadEnemyIsCarriedAndEatenBiteByBite()
+    {
+        Load(1);
+        var beetle = Bot("Beetle");
+        Enter(Mouth, beetle.gameObject);
+        for (int i = 0; i < 3; i++) Click(Ab<AttackAbility>().button);
+        EngineHost.Step();
+        Assert.Equal("food", beetle.tag);
+
+        Click(Ab<GrabAbility>().button);
+        P.transform.position = new Vector3(1, 0, 0);
+        EngineHost.Step();
+        Assert.Equal(new Vector3(1, 0, .5f), beetle.transform.position);
+
+        Ab<Satiety>().Value = 50;
+        Click(Ab<EatAbility>().button);
+        Click(Ab<EatAbility>().button);
+        Assert.Equal(50 + beetle.size * 20, Ab<Satiety>().Value, 1);
+        Assert.Equal(50, GameManager.Instance.scores);
+
+        EngineHost.Run(1.5f); // the eaten carcass is gone: no eat button left, a new carcass can be grabbed
+        Assert.False(Ab<EatAbility>().button.gameObject.activeSelf);
+        var spider = Bot("Spider");
+        spider.GetAbility<Health>().ApplyDamage(100, true);
+        Enter(Mouth, spider.gameObject);
+        Click(Ab<GrabAbility>().button);
+    }
+
+    [Fact]
+    public void AlliesInReachFollowThePlayerAndComeBackNextGame()
+    {
+        Load(1);
+        var female = Bot("Female");
+        Enter(Mouth, female.gameObject);
+        Assert.Equal(P.transform, female.GetAbility<PathFindAbility>().target);
+        Assert.Equal(1, PlayerPrefs.GetInt("alliesCount"));
+
+        Load(1); // the next game
+        var ally = Assert.Single(Ab<GetAllysAbility>().allies);
+        Assert.Equal(P.transform, ally.GetAbility<PathFindAbility>().target);
+    }
+}

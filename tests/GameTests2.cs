@@ -1,0 +1,172 @@
+using System.Linq;
+using LANRIDOR;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class GameTests2 : SceneTest
+{
+    public static PlayerTriggerCollider Mouth => Player.Instance.GetComponentInChildren<PlayerTriggerCollider>();
+
+    static T[] All<T>() where T : Object => Object.FindObjectsOfType<T>();
+
+    // A recruited female brought home gives birth to two children (scene loaded).
+    public static ChildAbility[] GiveBirth()
+    {
+        var female = All<AllyAbility>().First(a => !a.GetAbility<ChildAbility>());
+        Enter(Mouth, female.animal.gameObject);
+        Enter(Mouth, Scenes.home);
+        var button = Player.Instance.GetAbility<MakeChildAbility>().button;
+        Assert.True(button.gameObject.activeSelf);
+        button.onClick.Invoke();
+        EngineHost.Run(7);
+        return All<ChildAbility>();
+    }
+
+    // Brings food to the child, as many times.
+    public static void Feed(ChildAbility child, int times)
+    {
+        foreach (var crumb in All<Food>().Take(times))
+        {
+            crumb.transform.position = child.animal.transform.position;
+            EngineHost.Step(2);
+        }
+    }
+
+    [Fact]
+    public void FemaleBroughtHomeGivesBirthAndThreeFeedingsGrowTheChildrenUp()
+    {
+        Load(1);
+        var children = GiveBirth();
+        Assert.Equal(2, children.Length);
+        Assert.Equal(100, GameManager.Instance.scores);
+
+        Feed(children[0], 3);
+        Assert.Equal(2, PlayerPrefs.GetInt("grownChildsCount"));
+        Assert.Equal(2, children[1].animal.transform.localScale.x, 3);
+    }
+
+    [Fact]
+    public void LaidEggHatchesTwoAlliesAfterItsGrowTime()
+    {
+        Load(1);
+        int allies = All<AllyAbility>().Length;
+        Player.Instance.GetAbility<LayEggAbility>().button.onClick.Invoke();
+        EngineHost.Run(9);
+        Assert.Equal(allies, All<AllyAbility>().Length);
+        EngineHost.Run(2);
+        Assert.Equal(allies + 2, All<AllyAbility>().Length);
+        Assert.Equal(50, GameManager.Instance.scores);
+    }
+
+    [Fact]
+    public void EatingTwiceDoesBothTasksPaysTheRewardAndWins()
+    {
+        Load(1);
+        var eat = Player.Instance.GetAbility<EatAbility>();
+        foreach (var crumb in All<Food>().Take(2))
+        {
+            Enter(Mouth, crumb.gameObject);
+            eat.button.onClick.Invoke();
+            eat.button.onClick.Invoke();
+            EngineHost.Step();
+        }
+        Assert.Equal(600, GameManager.Instance.scores);
+        Assert.Equal(GameManager.GameState.Win, GameManager.Instance.state);
+        Assert.Equal("500", GameManager.Instance.levelReward.text);
+        EngineHost.Run(5);
+        Assert.Equal(0, MissionManager.Instance.missionName.color.a);
+    }
+
+    [Fact]
+    public void GamePrefabsSpawnsAFoodItemAtEachPoint()
+    {
+        Load(1);
+        var points = GamePrefabs.Instance.items[0].pointsContainer;
+        var items = GamePrefabs.Instance.transform.GetChild(0);
+        Assert.Equal(3, items.childCount);
+        for (int i = 0; i < 3; i++)
+            Assert.Equal(points.GetChild(i).position, items.GetChild(i).position);
+    }
+
+    [Fact]
+    public void FireHurtsThePlayerInsideAndLaysFoodAgain()
+    {
+        Load(1);
+        var player = Player.Instance;
+        for (int i = 0; i < 50; i++)
+        {
+            Scenes.hurtZone.SendMessage("OnTriggerStay", player.GetComponent<Collider>());
+            EngineHost.Step();
+        }
+        Assert.Equal(95, player.GetAbility<Health>().Value, 0);
+
+        var laid = Scenes.hurtZone.GetComponentsInChildren<Food>();
+        Object.Destroy(laid[0].gameObject);
+        EngineHost.Run(5);
+        Assert.Equal(2, Scenes.hurtZone.GetComponentsInChildren<Food>().Length);
+    }
+
+    [Fact]
+    public void BotsAreSwitchedByDistanceAndAlliesFollowThePlayerWithAYellowMark()
+    {
+        Load(1);
+        Assert.Equal(6, BotManager.Instance.bots.Count(b => b.gameObject.activeSelf));
+        var female = All<AllyAbility>()[0].animal;
+        Assert.Equal(Color.yellow, female.mapMark.GetComponentInChildren<Renderer>().material.color);
+
+        Enter(Mouth, female.gameObject);
+        EngineHost.Step(2);
+        Assert.Equal(-.8f, female.GetAbility<MoveAbility>().moveDirection.x, 3);
+
+        female.transform.position = Vector3.right * 100;
+        EngineHost.Step();
+        Assert.False(female.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void HumanSpraysATargetInReachAndTheSprayHurtsAndSlowsAPeacefulAnimal()
+    {
+        Load(1);
+        var weapon = Scenes.human.GetComponentInChildren<WeaponAttackAbility>();
+        weapon.targetPos = weapon.handOriginPos.position;
+        EngineHost.Run(2);
+        Assert.True(weapon.ik.solvers.rightHand.IKPositionWeight > .8f);
+        weapon.Act();
+        EngineHost.Run(1.3f);
+        Assert.True(Vector3.Distance(weapon.targetPos, weapon.handTarget.position) < .05f);
+
+        var beetle = All<Bot>().First(b => b.side == Animal.Side.Neutral);
+        Enter(Scenes.human.GetComponentInChildren<Spray>(), beetle.gameObject);
+        EngineHost.Run(1);
+        Assert.Equal(.5f, beetle.GetAbility<MoveAbility>().speedMultiplyer);
+        Assert.Equal(20, beetle.GetAbility<Health>().Value, 0);
+    }
+
+    [Fact]
+    public void CameraFollowsItsTargetAndTheButtonSwitchesToFirstPerson()
+    {
+        Load(1);
+        var cam = Camera.main.transform;
+        EngineHost.Run(2);
+        Assert.True(Vector3.Distance(cam.position, Scenes.cameraTarget.position) < .1f);
+
+        All<UnityEngine.UI.Button>().First(b => b.name == "CamButton").onClick.Invoke();
+        EngineHost.Step();
+        Assert.Equal(Scenes.firstPersonTarget.position, cam.position);
+    }
+
+    [Fact]
+    public void FirstStartShowsTheTutorialThatStopsTimeUntilItsPanelsAreClickedThrough()
+    {
+        SceneManager.LoadScene(1);
+        EngineHost.Step();
+        var tutorial = Find<Tutorial>();
+        Assert.Equal(0, Time.timeScale);
+        tutorial.NextPanel();
+        tutorial.NextPanel();
+        Assert.Equal(1, Time.timeScale);
+        Assert.False(tutorial.gameObject.activeSelf);
+        Assert.Equal(1, PlayerPrefs.GetInt("tutorialPassed"));
+    }
+}
