@@ -25,6 +25,7 @@ public class MissionRuleTests : SceneTest
         Assert.False(children[0]);
         Assert.Empty(Object.FindObjectsOfType<ChildAbility>());
         Assert.Equal("All your childs starved to death.", GameManager.Instance.infoText.text);
+        Assert.Equal(2, GameTests2.GiveBirth().Length); // the next female can give birth
     }
 
     [Fact]
@@ -32,7 +33,7 @@ public class MissionRuleTests : SceneTest
     {
         Load(1);
         GameTests2.Feed(GameTests2.GiveBirth()[0], 3);
-        Assert.Equal(4, GameTests2.GiveBirth().Length);
+        Assert.Equal(2, GameTests2.GiveBirth().Length);
     }
 
     [Fact]
@@ -41,7 +42,7 @@ public class MissionRuleTests : SceneTest
         PlayerPrefs.SetInt("grownChildsCount", 1);
         PlayerPrefs.SetString("grownChild_0", new Vector3(1, 0, 2).ToString());
         Load(1);
-        var child = Object.FindObjectOfType<ChildAbility>().animal.transform;
+        var child = GameTests.Bot("Child").transform;
         Assert.Equal(new Vector3(1, 0, 2), child.position);
         Assert.Equal(2, child.localScale.x, 3);
     }

@@ -50,10 +50,9 @@ public class GrabAbility : ActiveAbility
         base.Update();
 
         //туша съедена или уничтожена: нести больше нечего
-        if (carrying && carcass == null)
+        if (carcass == null)
             carrying = false;
-
-        if (carrying && carcass != null)
+        else if (carrying)
         {
             carcass.transform.position = animal.transform.position + animal.transform.forward * carryDistance;
         }

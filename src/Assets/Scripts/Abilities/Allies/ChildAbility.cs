@@ -11,8 +11,6 @@ public class ChildAbility : PassiveAbility
 	public float feedDistance = 1;
 	public float growScale = 2;
 
-	bool grown;
-
 	public override void AbilityStart()
 	{
 		base.AbilityStart();
@@ -24,7 +22,7 @@ public class ChildAbility : PassiveAbility
 	{
 		base.Act();
 
-		if (grown || parent == null) return;
+		if (parent == null) return;
 
 		if (home != null)
 			GetAbility<PathFindAbility>().target = home;
@@ -48,14 +46,21 @@ public class ChildAbility : PassiveAbility
 			parent.AllDie();
 	}
 
+	//вырос: больше не детёныш
 	public void GrowUp()
 	{
-		if (grown) return;
-		grown = true;
+		if (!active) return;
+		AddDeactivator(this);
 
 		animal.transform.localScale *= growScale;
-		if (parent != null) parent.RemoveDeactivator(this);
 		if (GamePrefabs.Instance.childGrowUpParticles != null)
 			Instantiate(GamePrefabs.Instance.childGrowUpParticles, animal.transform.position, Quaternion.identity);
+	}
+
+	//вырос или погиб: детёныш больше не мешает рожать
+	protected override void OnDeactivate()
+	{
+		base.OnDeactivate();
+		if (parent != null) parent.RemoveDeactivator(this);
 	}
 }
