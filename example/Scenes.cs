@@ -229,6 +229,7 @@ public static class Scenes
         CoolDown(hud.layEgg);
 
         var player = BuildPlayer(hud);
+        BuildShops();
 
         var ui = Add<UIController>("UIController", canvas);
         ui.moneyCounters = new[] { Label("Money", canvas), Label("PauseMoney", canvas) };
@@ -408,11 +409,7 @@ public static class Scenes
         var player = BuildPlayer(null);
         player.gameObject.AddComponent<AnimationsHelper>();
 
-        var skins = Ui<SkinsShop>("SkinsShop", canvas);
-        skins.skins = new[] {
-            new SkinsShop.Skin { name = "Brown", description = "A house cockroach", minValue = 0, maxValue = 3 },
-            new SkinsShop.Skin { name = "Red", description = "A fast one", price = 300, minValue = 1, maxValue = 4 },
-            new SkinsShop.Skin { name = "Gold", description = "A rare one", price = 1000, minValue = 2, maxValue = 5 } };
+        var skins = BuildShops();
         var scroll = skins.gameObject.AddComponent<ScrollRect>();
         scroll.content = Ui<RectTransform>("Content", skins.transform);
         var list = Ui<RectTransform>("List", scroll.content);
@@ -426,19 +423,6 @@ public static class Scenes
             Btn("Select", item.transform, item.Select);
         }
         Ui<ScrollViewHelper>("ScrollButtons", skins.transform).scrollRect = scroll;
-
-        var abilitiesShop = Ui<AbilitiesShop>("AbilitiesShop", canvas);
-        string[] upgradable = { "Health", "Satiety", "Endurance", "Sleepinness", "RegenerationAbility", "GrowEggAbility" };
-        foreach (string name in upgradable)
-        {
-            var row = Ui<UpgradableAbility>(name, abilitiesShop.transform);
-            row.abilityTypeName = name;
-            row.levelsPrices = new[] { 100, 200, 400 };
-            row.buyButton = Btn("Buy", row.transform, row.Upgrade).gameObject;
-            row.priceText = Label("Price", row.transform);
-            row.bar = Ui<Bar>("Bar", row.transform);
-            Ui<Image>("Fill", row.bar.transform);
-        }
 
         var agesShop = Ui<AgesShop>("AgesShop", canvas);
         agesShop.customizeName = typeof(AgeAbility).FullName;
@@ -494,6 +478,30 @@ public static class Scenes
         Set(sdk, "bookId", GameManager.balanceSheetId);
         Btn("Restart", sdk.transform, sdk.Restart);
         Add<AdsActivator>("AdsActivator", null).ads = new[] { sdk.gameObject };
+    }
+
+    // The skins shop and the abilities shop, in the menu and in the game's pause menu: opening loads the levels bought.
+    static SkinsShop BuildShops()
+    {
+        var skins = Ui<SkinsShop>("SkinsShop", canvas);
+        skins.skins = new[] {
+            new SkinsShop.Skin { name = "Brown", description = "A house cockroach", minValue = 0, maxValue = 3 },
+            new SkinsShop.Skin { name = "Red", description = "A fast one", price = 300, minValue = 1, maxValue = 4 },
+            new SkinsShop.Skin { name = "Gold", description = "A rare one", price = 1000, minValue = 2, maxValue = 5 } };
+
+        var abilitiesShop = Ui<AbilitiesShop>("AbilitiesShop", canvas);
+        string[] upgradable = { "Health", "Satiety", "Endurance", "Sleepinness", "RegenerationAbility", "GrowEggAbility" };
+        foreach (string name in upgradable)
+        {
+            var row = Ui<UpgradableAbility>(name, abilitiesShop.transform);
+            row.abilityTypeName = name;
+            row.levelsPrices = new[] { 100, 200, 400 };
+            row.buyButton = Btn("Buy", row.transform, row.Upgrade).gameObject;
+            row.priceText = Label("Price", row.transform);
+            row.bar = Ui<Bar>("Bar", row.transform);
+            Ui<Image>("Fill", row.bar.transform);
+        }
+        return skins;
     }
 
     static T ShopItem<T>(string name, Transform parent) where T : ShopItem

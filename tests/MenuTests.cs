@@ -43,6 +43,8 @@ public class MenuTests : MenuTest
         Assert.Equal("200", row.priceText.text);
         Assert.Equal(1 / 3f, row.bar.fill.fillAmount, 3);
         Assert.Contains("Upgrade: Health=1", LANRIDORFlurry.Instance.events);
+        Load(1);
+        Assert.Equal(125, Player.Instance.GetAbility<Health>().Value, 0);
     }
 
     [Fact]
