@@ -468,9 +468,6 @@ public static class Scenes
         zoom.maxZoom = 2;
         map.content.gameObject.AddComponent<SwipePanelLevel>();
         map.gameObject.AddComponent<SimpleSwipe>();
-        var click = Ui<ClickBehaviour>("Logo", canvas);
-        click.clickObject = player.gameObject;
-        click.clickFunction = "ForceStart";
 
         var sdk = Ui<TestAds>("SdkTest", canvas, false);
         Set(sdk, "loadingPanel", Ui<RectTransform>("Loading", sdk.transform).gameObject);
@@ -478,6 +475,9 @@ public static class Scenes
         Set(sdk, "bookId", GameManager.balanceSheetId);
         Btn("Restart", sdk.transform, sdk.Restart);
         Add<AdsActivator>("AdsActivator", null).ads = new[] { sdk.gameObject };
+        var click = Ui<ClickBehaviour>("RewardButton", sdk.transform);
+        click.clickObject = sdk.gameObject;
+        click.clickFunction = "Reward";
     }
 
     // The skins shop and the abilities shop, in the menu and in the game's pause menu: opening loads the levels bought.

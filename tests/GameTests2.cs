@@ -24,7 +24,7 @@ public class GameTests2 : SceneTest
     }
 
     // Brings food to the child, as many times.
-    public static void Feed(ChildAbility child, int times)
+    internal static void Feed(ChildAbility child, int times)
     {
         foreach (var crumb in All<Food>().Take(times))
         {

@@ -87,9 +87,8 @@ public class UiHelperTests : MenuTest
     public void ClickBehaviourSendsItsFunctionToTheObjectAndItsChildren()
     {
         Load(0);
-        var late = Scenes.Obj("LateAbility", Player.Instance.transform).AddComponent<Ability>();
         Find<ClickBehaviour>().PerformClick();
-        Assert.True(late.active);
+        Assert.Equal("Reward\n", Find<TestAds>().GetComponentInChildren<Text>().text);
     }
 
     [Fact]

@@ -26,23 +26,10 @@ public static class VectorExtensions {
 	// Reads Vector3.ToString(): "(1.0, 2.0, 3.0)"
 	public static Vector3 Vector3FromString (string s)
 	{
-		Vector3 result = Vector3.zero;
-		if(string.IsNullOrEmpty(s))
-		{
-			return result;
-		}
-
-		string[] parts = s.Trim().TrimStart('(').TrimEnd(')').Split(',');
-		for(int i = 0; i < parts.Length && i < 3; i++)
-		{
-			float value;
-			if(float.TryParse(parts[i].Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out value))
-			{
-				result[i] = value;
-			}
-		}
-
-		return result;
+		string[] parts = s.Trim('(', ')').Split(',');
+		return new Vector3(float.Parse(parts[0], CultureInfo.InvariantCulture),
+			float.Parse(parts[1], CultureInfo.InvariantCulture),
+			float.Parse(parts[2], CultureInfo.InvariantCulture));
 	}
 }
 

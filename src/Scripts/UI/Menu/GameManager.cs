@@ -124,14 +124,8 @@ namespace LANRIDOR
 
         public void ShowInfo(string info)
         {
-            if (infoText != null)
-            {
-                infoText.text = info;
-            }
-            if (infoPanel != null)
-            {
-                infoPanel.SetActive(true);
-            }
+            infoText.text = info;
+            infoPanel.SetActive(true);
         }
 
         public void ExitTutorial()

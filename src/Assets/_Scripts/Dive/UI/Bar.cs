@@ -35,32 +35,18 @@ public class Bar : MonoBehaviour
 
     public void Initialize()
     {
-        UpdateFill();
-    }
-
-    void FindFill()
-    {
-        foreach (Image image in GetComponentsInChildren<Image>(true))
+        if (fill == null)
         {
-            if (image.gameObject != gameObject)
-            {
-                fill = image;
-                return;
-            }
+            fill = GetComponentInChildren<Image>(true);
         }
-        fill = GetComponent<Image>();
+        UpdateFill();
     }
 
     void UpdateFill()
     {
-        if (fill == null)
+        if (fill != null)
         {
-            FindFill();
-            if (fill == null)
-            {
-                return;
-            }
+            fill.fillAmount = (float)fillValue / maxValue;
         }
-        fill.fillAmount = maxValue > 0 ? Mathf.Clamp01((float)fillValue / maxValue) : 0;
     }
 }
