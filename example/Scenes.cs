@@ -267,7 +267,7 @@ public static class Scenes
         mission.generate = true;
         mission.winReward = 500;
         mission.tasks = new List<Task> { new Task(TaskType.Eat, 2) };
-        Btn("RestartButton", canvas, mm.Restart);
+        Btn("RestartButton", canvas, mm.Restart).onClick.AddListener(player.GetComponentInChildren<MakeChildAbility>().Restart);
 
         var controls = Ui<ControlsPanel>("ControlsPanel", canvas);
         controls.moveTarget = player.transform;

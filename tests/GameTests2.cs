@@ -76,6 +76,11 @@ public class GameTests2 : SceneTest
         Assert.Equal("500", GameManager.Instance.levelReward.text);
         EngineHost.Run(5);
         Assert.Equal(0, MissionManager.Instance.missionName.color.a);
+
+        PlayerPrefs.SetInt("alliesCount", 2);
+        All<UnityEngine.UI.Button>().First(b => b.name == "RestartButton").onClick.Invoke();
+        Assert.Equal(0, PlayerPrefs.GetInt("Mission_Mission 1_progress"));
+        Assert.Equal(0, PlayerPrefs.GetInt("alliesCount"));
     }
 
     [Fact]
@@ -154,6 +159,33 @@ public class GameTests2 : SceneTest
         All<UnityEngine.UI.Button>().First(b => b.name == "CamButton").onClick.Invoke();
         EngineHost.Step();
         Assert.Equal(Scenes.firstPersonTarget.position, cam.position);
+    }
+
+    [Fact]
+    public void SignFacesTheCameraAndTheControlsPanelGivesTheDrag()
+    {
+        Load(1);
+        var sign = Scenes.home.GetComponentInChildren<Billboard>().transform;
+        EngineHost.Step();
+        Assert.True(Vector3.Dot(sign.forward, (Camera.main.transform.position - sign.position).normalized) > .999f);
+
+        var panel = Find<ControlsPanel>();
+        panel.PointerDown(new UnityEngine.EventSystems.PointerEventData { position = new Vector2(100, 100) });
+        panel.Drag(new UnityEngine.EventSystems.PointerEventData { position = new Vector2(60, 90) });
+        EngineHost.Step();
+        Assert.Equal(new Vector3(40, 10, 0), panel.currentVector);
+    }
+
+    [Fact]
+    public void LowStatBarFlashesUntilTheStatIsBack()
+    {
+        Load(1);
+        var health = Player.Instance.GetAbility<Health>();
+        health.Value = 10;
+        EngineHost.Run(.1f);
+        Assert.True(health.statBar.fader.color.a < 1);
+        health.Value = 100;
+        Assert.Equal(Color.white, health.statBar.fader.color);
     }
 
     [Fact]
