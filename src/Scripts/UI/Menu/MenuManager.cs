@@ -12,19 +12,15 @@ namespace LANRIDOR
 
         void Awake()
         {
-            LoadCounters();
-        }
-
-        void Update()
-        {
-            scores = PlayerPrefs.GetInt("scores", 0);
-        }
-
-        void LoadCounters()
-        {
             scores = PlayerPrefs.GetInt("scores", 0);
             crystals = PlayerPrefs.GetInt("crystals", 0);
             xp = PlayerPrefs.GetInt("xp", 0);
+        }
+
+        //очки читаются каждый кадр: покупка в магазине меню видна сразу
+        void Update()
+        {
+            scores = PlayerPrefs.GetInt("scores", 0);
         }
     }
 }
