@@ -86,7 +86,9 @@ public class Ability : MonoBehaviour
 	protected virtual void UpdateState()
 	{
 		bool free = deactivators.Count == 0;
-		if (free)
+		//выключившая себя сама абилка (SprintAbility) остаётся на включённом объекте: её Update включает её снова
+		bool onlySelf = deactivators.Count == 1 && deactivators[0] == (object)this;
+		if (free || onlySelf)
 			gameObject.SetActive(true);
 
 		bool newActive = free && (!(this is ActiveAbility) || activators.Count > 0);
@@ -97,7 +99,7 @@ public class Ability : MonoBehaviour
 			else OnDeactivate();
 		}
 
-		if (!free)
+		if (!free && !onlySelf)
 			gameObject.SetActive(false);
 	}
 

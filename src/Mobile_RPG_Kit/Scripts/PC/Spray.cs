@@ -26,9 +26,9 @@ public class Spray : MonoBehaviour {
 		animal = col.GetComponent<Animal>();
 		
 		if(animal != null && animal.side == Animal.Side.Neutral){
+			if(attackCoroutine != null) { StopCoroutine(attackCoroutine); moveAbility.speedMultiplyer *= 2; }
 			moveAbility = animal.GetAbility<MoveAbility>();
 			health = animal.GetAbility<Health>();
-			if(attackCoroutine != null) { StopCoroutine(attackCoroutine); moveAbility.speedMultiplyer *= 2; }
 			attackCoroutine = StartCoroutine(AttackCoroutine(5));
 		}
 		else animal = null;

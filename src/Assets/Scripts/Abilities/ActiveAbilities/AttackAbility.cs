@@ -7,8 +7,6 @@ public class AttackAbility : ActiveAbility
     public float damage = 10;
     public StatBar enemyHealthBar;
 
-    Health enemy;
-
     public override void AbilityStart()
     {
         base.AbilityStart();
@@ -24,7 +22,6 @@ public class AttackAbility : ActiveAbility
             Health health = a.GetAbility<Health>();
             if (health != null && health.Value > 0)
             {
-                enemy = health;
                 AddActivator(item);
                 return true;
             }
@@ -34,21 +31,19 @@ public class AttackAbility : ActiveAbility
 
     public override void UncheckItem(GameObject item)
     {
-        if (RemoveActivator(item) && enemy != null && enemy.animal.gameObject == item)
-        {
-            enemy = null;
-        }
+        RemoveActivator(item);
     }
 
     public override void Act()
     {
         base.Act();
 
-        if (enemy == null)
+        RemoveDead();
+        if (activators.Count == 0)
             return;
 
         animal.animator.SetTrigger("attack");
-        Health target = enemy;
+        Health target = Enemy(activators[0]);
         bool killed = target.ApplyDamage(damage + level * 5, true);
 
         if (playerAbility)
@@ -59,10 +54,26 @@ public class AttackAbility : ActiveAbility
         }
 
         if (killed)
-        {
-            enemy = null;
             RemoveActivator(target.animal.gameObject);
-        }
+    }
+
+    protected override void Update()
+    {
+        base.Update();
+
+        RemoveDead();
+    }
+
+    //убитые враги (и суперударом) больше не активируют
+    void RemoveDead()
+    {
+        if (activators.RemoveAll(a => (GameObject)a == null || Enemy(a).Value <= 0) > 0)
+            UpdateState();
+    }
+
+    static Health Enemy(object item)
+    {
+        return ((GameObject)item).GetComponent<Animal>().GetAbility<Health>();
     }
 
     //убийства игрока засчитываются в задания

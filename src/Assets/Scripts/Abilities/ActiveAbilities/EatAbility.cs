@@ -19,7 +19,8 @@ public class EatAbility : ActiveAbility
 
     public override bool CheckItem(GameObject item)
     {
-        if (!item.CompareTag("food"))
+        //доеденная еда (её ещё не уничтожили) больше не берётся
+        if (!item.CompareTag("food") || Food.Check(item).progress >= 1)
             return false;
 
         food = Food.Check(item);
@@ -40,6 +41,7 @@ public class EatAbility : ActiveAbility
     {
         base.Act();
 
+        NextFood();
         if (food == null)
             return;
 
@@ -50,6 +52,22 @@ public class EatAbility : ActiveAbility
         {
             RemoveActivator(foodItem);
             food = null;
+        }
+    }
+
+    //кусаем недоеденную еду в зоне досягаемости
+    void NextFood()
+    {
+        food = null;
+        foreach (object activator in activators)
+        {
+            GameObject item = activator as GameObject;
+            if (item != null && Food.Check(item).progress < 1)
+            {
+                food = Food.Check(item);
+                foodItem = item;
+                return;
+            }
         }
     }
 

@@ -64,7 +64,7 @@ public class SleepAbility : ActiveAbility
     IEnumerator SleepCoroutine(float sleepinnessRegen)
     {
         //отключаем кнопку и прочие абилки
-        buttonCoolDown.gameObject.SetActive(false);
+        button.gameObject.SetActive(false);
 
         disabledAbilities = new List<Ability>();
         foreach (Ability ability in animal.abilities)

@@ -32,6 +32,8 @@ public class ChildAbility : PassiveAbility
 		{
 			if (food.CompareTag("food") && Vector3.Distance(food.transform.position, animal.transform.position) < feedDistance)
 			{
+				//еда уничтожится в конце кадра: другой детёныш её уже не найдёт
+				food.tag = "Untagged";
 				Destroy(food.gameObject);
 				parent.Fed();
 				return;
