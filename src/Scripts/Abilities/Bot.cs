@@ -16,9 +16,16 @@ public class Bot : Animal
         health = GetAbility<Health>();
         if (BotManager.Instance != null)
         {
-            BotManager.Instance.bots.Add(this);
             gameObject.SetActive(false);
         }
+    }
+
+    //в списке с создания: BotManager сразу выключает далёких ботов, и их Start ещё не скоро
+    protected override void Awake()
+    {
+        base.Awake();
+        if (BotManager.Instance != null)
+            BotManager.Instance.bots.Add(this);
     }
 
     void CreateMark()

@@ -154,6 +154,8 @@ public class MakeChildAbility : ActiveAbility
 		{
 			MakeChild(female);
 		}
+		childsCount += count + 1;
+		PlayerPrefs.SetInt("childsCount", childsCount);
 
 		if (female != null)
 		{
@@ -257,6 +259,8 @@ public class MakeChildAbility : ActiveAbility
 			child.GrowUp();
 			AddGrownChild(child);
 		}
+		childsCount -= childs.Count;
+		PlayerPrefs.SetInt("childsCount", childsCount);
 		childs.Clear();
 		Mission.Progress(TaskType.GrowAChild, 1);
 		childsTimerBar.gameObject.SetActive(false);

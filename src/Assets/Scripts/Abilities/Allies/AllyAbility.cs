@@ -5,7 +5,6 @@ public class AllyAbility : Ability
 
 	public void SetAlly(Animal leader)
 	{
-		isAlly = true;
 		animal.side = leader.side;
 		GetAbility<PathFindAbility>().target = leader.transform;
 	}

@@ -24,6 +24,7 @@ public class GetAllysAbility : Ability
 			GameObject bot = Instantiate(GamePrefabs.Instance.allys.RandomItem(), animal.transform.position.RandomizeXZ(1), Quaternion.identity);
 			AllyAbility ally = bot.GetComponent<Animal>().GetAbility<AllyAbility>();
 			ally.SetAlly(animal);
+			ally.isAlly = true;
 			allies.Add(ally);
 		}
 	}
@@ -37,6 +38,7 @@ public class GetAllysAbility : Ability
 		if (ally == null || ally.isAlly || a.GetAbility<ChildAbility>() != null || a.GetAbility<Health>().Value == 0) return false;
 
 		ally.SetAlly(animal);
+		ally.isAlly = true;
 		allies.Add(ally);
 		alliesCount++;
 		PlayerPrefs.SetInt("alliesCount", alliesCount);
