@@ -98,6 +98,13 @@ public class GameTests : SceneTest
         Assert.False(sprint.active);
         Assert.False(sprint.button.interactable);
         Assert.Equal(2, P.rb.velocity.z, 1);
+
+        Push(0, 0);
+        EngineHost.Run(10); // rested: the sprint can be used again
+        Push(0, 1);
+        Click(sprint.button);
+        EngineHost.Run(1);
+        Assert.Equal(3, P.rb.velocity.z, 1);
     }
 
     [Fact]
@@ -111,6 +118,7 @@ public class GameTests : SceneTest
 
         Click(sleep.button);
         EngineHost.Run(2);
+        Assert.False(sleep.button.gameObject.activeSelf); // no second sleep over the first
         Assert.Equal(0, Time.timeScale);
         Assert.Equal(Color.black, UIController.Instance.fadeScreen.color);
         Assert.True(UIController.Instance.progressBar.gameObject.activeSelf);
@@ -127,6 +135,7 @@ public class GameTests : SceneTest
         Load(1);
         Mission.Instance.tasks[0] = new Task(TaskType.KillPredator, 1); // the first task is a kill
         var spider = Bot("Spider").GetAbility<Health>();
+        var beetle = Bot("Beetle").GetAbility<Health>();
         var attack = Ab<AttackAbility>();
         var super = Ab<SuperAttackAbility>();
         Enter(Mouth, spider.animal.gameObject);
@@ -134,25 +143,32 @@ public class GameTests : SceneTest
         Assert.Equal(50, spider.Value);
         Assert.Equal(50f / 60, attack.enemyHealthBar.FillAmount, 3);
 
+        beetle.Value = 20; // a second enemy in reach, weak enough for the super attack
+        Enter(Mouth, beetle.animal.gameObject);
         EngineHost.Step();
         Click(super.button);
         EngineHost.Step();
         Assert.Equal(25, spider.Value);
+        Assert.Equal(0, beetle.Value);
         Assert.Equal(75, Ab<Endurance>().Value, 0);
         Assert.False(super.button.interactable);
 
         for (int i = 0; i < 3; i++) Click(attack.button);
         Assert.Equal(0, spider.Value);
         Assert.Equal(50, GameManager.Instance.scores);
+        EngineHost.Step();
+        Assert.False(attack.button.gameObject.activeSelf); // no live enemy left
     }
 
     [Fact]
     public void DeathLosesTheGameOrCountsTheAllyOutAndResurrectUndoesIt()
     {
+        PlayerPrefs.SetInt("childsCount", 1); // a child of the last game, grown up at the start
         Load(1);
         var female = Bot("Female");
         Enter(Mouth, female.gameObject);
         female.GetAbility<Health>().ApplyDamage(100, true);
+        Bot("Child").GetAbility<Health>().ApplyDamage(100, true);
         Assert.Equal(0, PlayerPrefs.GetInt("alliesCount"));
 
         Ab<Health>().ApplyDamage(100, false);
@@ -185,9 +201,10 @@ public class GameTests : SceneTest
         Click(Ab<EatAbility>().button);
         Assert.Equal(50 + beetle.size * 20, Ab<Satiety>().Value, 1);
         Assert.Equal(50, GameManager.Instance.scores);
+        EngineHost.Step();
+        Assert.False(Ab<EatAbility>().button.gameObject.activeSelf); // the eaten carcass is not taken again
 
-        EngineHost.Run(1.5f); // the eaten carcass is gone: no eat button left, a new carcass can be grabbed
-        Assert.False(Ab<EatAbility>().button.gameObject.activeSelf);
+        EngineHost.Run(1.5f); // the eaten carcass is gone: a new carcass can be grabbed
         var spider = Bot("Spider");
         spider.GetAbility<Health>().ApplyDamage(100, true);
         Enter(Mouth, spider.gameObject);

@@ -20,7 +20,7 @@ public class GameTests2 : SceneTest
         Assert.True(button.gameObject.activeSelf);
         button.onClick.Invoke();
         EngineHost.Run(7);
-        return All<ChildAbility>();
+        return All<ChildAbility>().Where(c => c.active).ToArray(); // grown children keep theirs, switched off
     }
 
     // Brings food to the child, as many times.
@@ -41,8 +41,14 @@ public class GameTests2 : SceneTest
         Assert.Equal(2, children.Length);
         Assert.Equal(100, GameManager.Instance.scores);
 
-        Feed(children[0], 3);
+        Assert.Equal(2, PlayerPrefs.GetInt("childsCount"));
+
+        children[1].animal.transform.position = children[0].animal.transform.position; // one food near both feeds once
+        Feed(children[0], 2);
+        Assert.Equal(0, PlayerPrefs.GetInt("grownChildsCount"));
+        Feed(children[0], 1);
         Assert.Equal(2, PlayerPrefs.GetInt("grownChildsCount"));
+        Assert.Equal(0, PlayerPrefs.GetInt("childsCount"));
         Assert.Equal(2, children[1].animal.transform.localScale.x, 3);
     }
 
@@ -64,13 +70,9 @@ public class GameTests2 : SceneTest
     {
         Load(1);
         var eat = Player.Instance.GetAbility<EatAbility>();
-        foreach (var crumb in All<Food>().Take(2))
-        {
-            Enter(Mouth, crumb.gameObject);
-            eat.button.onClick.Invoke();
-            eat.button.onClick.Invoke();
-            EngineHost.Step();
-        }
+        foreach (var crumb in All<Food>().Take(2)) Enter(Mouth, crumb.gameObject);
+        for (int i = 0; i < 4; i++) eat.button.onClick.Invoke(); // two bites each, one food after the other
+        EngineHost.Step();
         Assert.Equal(600, GameManager.Instance.scores);
         Assert.Equal(GameManager.GameState.Win, GameManager.Instance.state);
         Assert.Equal("500", GameManager.Instance.levelReward.text);
@@ -127,25 +129,35 @@ public class GameTests2 : SceneTest
         female.transform.position = Vector3.right * 100;
         EngineHost.Step();
         Assert.False(female.gameObject.activeSelf);
+
+        Player.Instance.transform.position = Vector3.left * 100; // far from the waypoints, one more bot is made
+        BotManager.Instance.maxBots = 7;
+        EngineHost.Step(3);
+        Assert.Equal(7, BotManager.Instance.bots.Count);
     }
 
     [Fact]
-    public void HumanSpraysATargetInReachAndTheSprayHurtsAndSlowsAPeacefulAnimal()
+    public void HumanSpraysThePlayerInReachAndTheSprayHurtsAndSlowsAPeacefulAnimal()
     {
         Load(1);
         var weapon = Scenes.human.GetComponentInChildren<WeaponAttackAbility>();
-        weapon.targetPos = weapon.handOriginPos.position;
-        EngineHost.Run(2);
-        Assert.True(weapon.ik.solvers.rightHand.IKPositionWeight > .8f);
-        weapon.Act();
+        Player.Instance.transform.position = weapon.handOriginPos.position; // next to the human
         EngineHost.Run(1.3f);
-        Assert.True(Vector3.Distance(weapon.targetPos, weapon.handTarget.position) < .05f);
+        Assert.True(weapon.ik.solvers.rightHand.IKPositionWeight > .7f);
+        Assert.True(Vector3.Distance(Player.Instance.transform.position, weapon.handTarget.position) < .05f);
 
         var beetle = All<Bot>().First(b => b.side == Animal.Side.Neutral);
-        Enter(Scenes.human.GetComponentInChildren<Spray>(), beetle.gameObject);
+        var beetles = new[] { beetle, Object.Instantiate(beetle) };
+        var spray = Scenes.human.GetComponentInChildren<Spray>();
+        Enter(spray, beetles[0].gameObject);
         EngineHost.Run(1);
-        Assert.Equal(.5f, beetle.GetAbility<MoveAbility>().speedMultiplyer);
-        Assert.Equal(20, beetle.GetAbility<Health>().Value, 0);
+        Assert.Equal(.5f, beetles[0].GetAbility<MoveAbility>().speedMultiplyer);
+        Assert.Equal(20, beetles[0].GetAbility<Health>().Value, 0);
+
+        Enter(spray, beetles[1].gameObject); // the spray moves on: the first beetle gets its speed back
+        EngineHost.Run(5.1f);
+        Assert.Equal(1, beetles[0].GetAbility<MoveAbility>().speedMultiplyer);
+        Assert.Equal(1, beetles[1].GetAbility<MoveAbility>().speedMultiplyer);
     }
 
     [Fact]

@@ -101,19 +101,16 @@ public class MissionRuleTests : SceneTest
     }
 
     [Fact]
-    public void HumanPunchesOnlyATargetInReach()
+    public void HumanPunchesOnlyAPlayerInReach()
     {
         Load(1);
         var weapon = Scenes.human.GetComponentInChildren<WeaponAttackAbility>();
         weapon.currentWeapon.type = Weapon.Type.Punch;
-        weapon.Act();
         EngineHost.Run(.3f);
         Assert.Equal(Scenes.human.transform.position, weapon.handTarget.position);
-        weapon.targetPos = weapon.handOriginPos.position;
-        EngineHost.Step();
-        weapon.Act();
+        Player.Instance.transform.position = weapon.handOriginPos.position;
         EngineHost.Run(.3f);
-        Assert.Equal(weapon.targetPos, weapon.handTarget.position);
+        Assert.Equal(Player.Instance.transform.position, weapon.handTarget.position);
     }
 
     [Fact]
