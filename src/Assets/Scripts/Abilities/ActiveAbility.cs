@@ -23,7 +23,7 @@ public class ActiveAbility : Ability
 	protected virtual void Update()
 	{
 		//уничтоженный объект (съеденная еда) больше не активирует
-		if (activators.RemoveAll(a => a is UnityEngine.Object o && o == null) > 0)
+		if (activators.RemoveAll(a => a is UnityEngine.Object && (UnityEngine.Object)a == null) > 0)
 			UpdateState();
 	}
 }
