@@ -23,18 +23,13 @@ public class EatAbility : ActiveAbility
         if (!item.CompareTag("food") || Food.Check(item).progress >= 1)
             return false;
 
-        food = Food.Check(item);
-        foodItem = item;
         AddActivator(item);
         return true;
     }
 
     public override void UncheckItem(GameObject item)
     {
-        if (RemoveActivator(item))
-        {
-            food = null;
-        }
+        RemoveActivator(item);
     }
 
     public override void Act()
@@ -58,17 +53,14 @@ public class EatAbility : ActiveAbility
     //кусаем недоеденную еду в зоне досягаемости
     void NextFood()
     {
-        food = null;
         foreach (object activator in activators)
         {
-            GameObject item = activator as GameObject;
-            if (item != null && Food.Check(item).progress < 1)
-            {
-                food = Food.Check(item);
-                foodItem = item;
+            foodItem = activator as GameObject;
+            food = Food.Check(foodItem);
+            if (food != null && food.progress < 1)
                 return;
-            }
         }
+        food = null;
     }
 
     //еда съедена целиком
