@@ -147,11 +147,11 @@ public static class Scenes
         trigger.radius = 1;
 
         var abilities = Obj("Abilities", root.transform).transform;
-        if (wallMovePlayer)
+        if (wallMovePlayer && hud != null)
         {
             var wall = Ability<WallMoveAbility>(abilities);
-            wall.buttonFall = hud != null ? hud.fall.gameObject : null;
-            if (hud != null) hud.fall.onClick.AddListener(wall.FallOff);
+            wall.buttonFall = hud.fall.gameObject;
+            hud.fall.onClick.AddListener(wall.FallOff);
         }
         else
         {
@@ -248,6 +248,7 @@ public static class Scenes
         gm.mapMarksContainer = Obj("MapMarks").transform;
         gm.winPanel = Ui<RectTransform>("WinPanel", canvas, false).gameObject;
         gm.losePanel = Ui<RectTransform>("LosePanel", canvas, false).gameObject;
+        Btn("ResurrectButton", gm.losePanel.transform, player.GetComponentInChildren<Health>().Resurrect).onClick.AddListener(() => gm.SetGameState(GameManager.GameState.Play));
         gm.infoPanel = Ui<RectTransform>("InfoPanel", canvas, false).gameObject;
         gm.infoText = Label("InfoText", gm.infoPanel.transform);
         var tutorial = Ui<Tutorial>("Tutorial", canvas, false);
@@ -332,6 +333,7 @@ public static class Scenes
         changer.smoothFollow = follow;
         changer.targets = new[] { follow.target, firstPersonTarget };
         Btn("CamButton", canvas, changer.ChangeCam);
+        Btn("MenuButton", canvas, Add<SceneSwaper>("SceneSwaper", null).NextScene);
     }
 
     static Bot BuildBot(string name, Transform parent, Animal.Side side, int health, float size, params Type[] extra)
@@ -422,7 +424,10 @@ public static class Scenes
             item.descriptionText = Label("Description", item.transform);
             Btn("Select", item.transform, item.Select);
         }
-        Ui<ScrollViewHelper>("ScrollButtons", skins.transform).scrollRect = scroll;
+        var scrollButtons = Ui<ScrollViewHelper>("ScrollButtons", skins.transform);
+        scrollButtons.scrollRect = scroll;
+        Btn("ScrollLeft", scrollButtons.transform, scrollButtons.ScrollLeft);
+        Btn("ScrollRight", scrollButtons.transform, scrollButtons.ScrollRight);
 
         var agesShop = Ui<AgesShop>("AgesShop", canvas);
         agesShop.customizeName = typeof(AgeAbility).FullName;
@@ -478,6 +483,7 @@ public static class Scenes
         var click = Ui<ClickBehaviour>("RewardButton", sdk.transform);
         click.clickObject = sdk.gameObject;
         click.clickFunction = "Reward";
+        click.gameObject.AddComponent<Button>().onClick.AddListener(click.PerformClick);
     }
 
     // The skins shop and the abilities shop, in the menu and in the game's pause menu: opening loads the levels bought.

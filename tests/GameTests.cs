@@ -59,6 +59,7 @@ public class GameTests : SceneTest
         Assert.False(fall.activeSelf);
         Assert.True(P.rb.useGravity);
         Assert.Equal(99, Ab<Endurance>().Value, 1);
+        Load(0); // the menu's player has no HUD and no wall move
     }
 
     [Fact]
@@ -176,7 +177,9 @@ public class GameTests : SceneTest
         Assert.True(GameManager.Instance.losePanel.activeSelf);
         Assert.False(Ab<MoveAbility>().active);
 
-        Ab<Health>().Resurrect();
+        Click(GameManager.Instance.losePanel.GetComponentInChildren<Button>());
+        Assert.Equal(GameManager.GameState.Play, GameManager.Instance.state);
+        Assert.False(GameManager.Instance.losePanel.activeSelf);
         Assert.True(Ab<MoveAbility>().active);
         Assert.Equal(100, Ab<Health>().Value);
     }

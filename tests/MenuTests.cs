@@ -104,7 +104,7 @@ public class MenuTests : MenuTest
         EngineHost.Step();
         Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
 
-        new GameObject().AddComponent<SceneSwaper>().NextScene();
+        Click("MenuButton");
         Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
 
         var sdk = Find<TestAds>();
@@ -186,6 +186,11 @@ public class MenuTests : MenuTest
         Assert.Equal(AdmanState.Paused, adman.GetState());
         adman.Play();
         Assert.Equal(AdmanState.Playing, adman.GetState());
+        adman.ChangeAdmanState(AdmanState.Rewind); // a rewind tap, then the clip ends
+        adman.source.Stop();
+        EngineHost.Step();
+        Assert.Equal(AdmanState.PlaybackCompleted, adman.GetState());
+        adman.Play();
         adman.Stop();
         Assert.Equal(AdmanState.PlaybackStopped, adman.GetState());
 

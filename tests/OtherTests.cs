@@ -20,12 +20,12 @@ public class UiHelperTests : MenuTest
     {
         Load(0);
         var helper = Find<ScrollViewHelper>();
-        helper.ScrollRight();
-        helper.ScrollRight();
+        Click("ScrollRight");
+        Click("ScrollRight");
         EngineHost.Step(10);
         Assert.InRange(helper.scrollRect.horizontalNormalizedPosition, .99f, 1);
-        helper.ScrollLeft();
-        helper.ScrollLeft();
+        Click("ScrollLeft");
+        Click("ScrollLeft");
         EngineHost.Step(10);
         Assert.InRange(helper.scrollRect.horizontalNormalizedPosition, 0, .01f);
     }
@@ -87,7 +87,7 @@ public class UiHelperTests : MenuTest
     public void ClickBehaviourSendsItsFunctionToTheObjectAndItsChildren()
     {
         Load(0);
-        Find<ClickBehaviour>().PerformClick();
+        Click("RewardButton");
         Assert.Equal("Reward\n", Find<TestAds>().GetComponentInChildren<Text>().text);
     }
 

@@ -76,9 +76,6 @@ public class ShopRuleTests : MenuTest
         PlayerPrefs.SetInt("Ability_Health_skin0_level", 2);
         Load(0);
         SkinItem(1).Select();
-        var shop = Find<AbilitiesShop>().gameObject;
-        shop.SetActive(false);   // the player opens the abilities panel again
-        shop.SetActive(true);
         Assert.Equal(0, Player.Instance.GetAbility<Health>().level);
 
         Row("Health").Upgrade();

@@ -29,7 +29,8 @@ namespace Adman
 
         public void ChangeAdmanState(AdmanState state)
         {
-            playerState = state;
+            // PlaybackAction and Rewind are requests to the player, not its states.
+            if (state != AdmanState.PlaybackAction && state != AdmanState.Rewind) playerState = state;
             if (StateChanged != null) StateChanged(state);
         }
 

@@ -69,6 +69,7 @@ public class SkinsShop : ShopPanel
 
         selectedSkin = index;
         PlayerPrefs.SetInt("selectedSkin", index);
+        AbilitiesShop.Instance.OnOpen();
         Player.Instance.GetAbility<CustomizeMaterialAbility>().SetCustom(index);
     }
 
