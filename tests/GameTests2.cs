@@ -130,7 +130,7 @@ public class GameTests2 : SceneTest
         EngineHost.Step();
         Assert.False(female.gameObject.activeSelf);
 
-        Player.Instance.transform.position = Vector3.left * 100; // far from the waypoints, one more bot is made
+        Player.Instance.transform.position = Vector3.right * -100; // far from the waypoints, one more bot is made
         BotManager.Instance.maxBots = 7;
         EngineHost.Step(3);
         Assert.Equal(7, BotManager.Instance.bots.Count);

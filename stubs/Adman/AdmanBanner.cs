@@ -13,8 +13,6 @@ namespace Adman
         public Texture image;
         public float scale;
         public float positionValue;
-        public bool shown;
-        public AdmanState playbackImage = AdmanState.Paused;
 
         public event Action OnCompletion;
         public event Action OnPrepared;
@@ -36,8 +34,8 @@ namespace Adman
 
         public void Prepared() { if (OnPrepared != null) OnPrepared(); }
 
-        // The play/pause picture on the banner.
-        public void TogglePlaybackImage(AdmanState state) { playbackImage = state; }
+        // No banner is drawn here.
+        public void TogglePlaybackImage(AdmanState state) { }
 
         // The banner's click tracker: no network here.
         public void TouchBanner(string url) { }
@@ -68,9 +66,6 @@ namespace Adman
                 if (OnCompletion != null) OnCompletion();
         }
 
-        public void ShowBanner(int x, int y, int layer, string sortingLayer) { shown = true; }
-
-        // A tap on the shown banner (the host's part).
-        public void Click() { if (shown && OnClick != null) OnClick(); }
+        public void ShowBanner(int x, int y, int layer, string sortingLayer) { }
     }
 }

@@ -11,8 +11,7 @@ namespace Adman
 
     public class AdmanId
     {
-        public int siteId;
-        public AdmanId(int siteId) { this.siteId = siteId; }
+        public AdmanId(int siteId) { }
     }
 
     public class AdmanData

@@ -6,28 +6,22 @@ namespace Adman
 {
     public abstract class AdmanSource
     {
-        protected MonoBehaviour parent;
-
         public event Action<AdmanData> OnSuccess;
         public event Action<string> OnFail;
 
-        protected AdmanSource(MonoBehaviour parent) { this.parent = parent; }
-
         public abstract void Request(AdmanId id, UserId user, string preview);
-
-        protected void Success(AdmanData data) { if (OnSuccess != null) OnSuccess(data); }
         protected void Fail(string message) { if (OnFail != null) OnFail(message); }
     }
 
     public class DalrarelSource : AdmanSource
     {
-        public DalrarelSource(MonoBehaviour parent) : base(parent) { }
+        public DalrarelSource(MonoBehaviour parent) { }
         public override void Request(AdmanId id, UserId user, string preview) { Fail("Dalrarel: no ad server available"); }
     }
 
     public class MailruSource : AdmanSource
     {
-        public MailruSource(MonoBehaviour parent) : base(parent) { }
+        public MailruSource(MonoBehaviour parent) { }
         public override void Request(AdmanId id, UserId user, string preview) { Fail("Mail.ru: no ad server available"); }
     }
 }

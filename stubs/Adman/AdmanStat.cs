@@ -1,4 +1,4 @@
-// Stand-in for AdmanStat of the Adman audio-ad SDK: statistics events are recorded, not sent.
+// Stand-in for AdmanStat of the Adman audio-ad SDK: no tracking server here, so statistics events go nowhere.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -8,13 +8,9 @@ namespace Adman
     {
         public const string Click = "click";
 
-        public readonly List<string> sent = new List<string>();
-        public Dictionary<string, string[]> urls;
-        MonoBehaviour parent;
+        public AdmanStat(MonoBehaviour parent) { }
+        public AdmanStat(MonoBehaviour parent, Dictionary<string, string[]> urls) { }
 
-        public AdmanStat(MonoBehaviour parent) { this.parent = parent; }
-        public AdmanStat(MonoBehaviour parent, Dictionary<string, string[]> urls) : this(parent) { this.urls = urls; }
-
-        public void Send(string name) { sent.Add(name); }
+        public void Send(string name) { }
     }
 }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum AnimatorUpdateMode { Normal = 0, AnimatePhysics = 1, UnscaledTime = 2 }
+    public enum AnimatorUpdateMode { UnscaledTime = 2 }
 
     // Keeps its parameters; as in Unity, GetBool reads a trigger's state.
     public class Animator : Behaviour
@@ -17,7 +17,6 @@ namespace UnityEngine
         public void SetBool(string name, bool value) => bools[name] = value;
         public bool GetBool(string name) => bools.TryGetValue(name, out bool v) && v;
         public void SetTrigger(string name) => bools[name] = true;
-        public void ResetTrigger(string name) => bools[name] = false;
     }
 
     public class AnimationClip : Object { }
@@ -26,7 +25,6 @@ namespace UnityEngine
     {
         public string name;
         public float speed = 1f;
-        public float time;
     }
 
     // Legacy animation: remembers the playing clip name and the queue.
@@ -47,7 +45,6 @@ namespace UnityEngine
         }
 
         public bool IsPlaying(string name) => playing == name;
-        public bool Play() => clip != null && Play(clip.name);
         public bool Play(string name) { playing = name; queued.Clear(); return true; }
         public void CrossFade(string name, float fadeLength = 0.3f) => Play(name);
 

@@ -23,10 +23,8 @@ public static class Debug
     public static TextWriter writer;
 
     public static void Log(object message) => writer?.WriteLine(message);
-    public static void LogWarning(object message) => writer?.WriteLine("Warning: " + message);
     public static void LogError(object message) => writer?.WriteLine("Error: " + message);
     public static void DrawRay(Vector3 start, Vector3 dir) { }
-    public static void DrawLine(Vector3 start, Vector3 end) { }
 }
 
 public static class StaticBatchingUtility

@@ -28,11 +28,3 @@ public sealed class RangeAttribute : PropertyAttribute
 
 [AttributeUsage(AttributeTargets.Class)]
 public sealed class ExecuteInEditMode : Attribute { }
-
-[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-public sealed class RequireComponent : Attribute
-{
-    internal readonly Type[] types;
-    public RequireComponent(Type requiredComponent, Type requiredComponent2 = null, Type requiredComponent3 = null) =>
-        types = new[] { requiredComponent, requiredComponent2, requiredComponent3 };
-}

@@ -1,7 +1,7 @@
 // Stand-in for Unity's audio (no sound: sources keep their play/pause state only).
 namespace UnityEngine
 {
-    public enum AudioType { UNKNOWN = 0, MPEG = 13, OGGVORBIS = 14, WAV = 20 }
+    public enum AudioType { MPEG = 13, OGGVORBIS = 14}
 
     public class AudioClip : Object { }
 
@@ -10,7 +10,6 @@ namespace UnityEngine
         public AudioClip clip;
         public float volume = 1f;
         public float time;
-        public bool loop;
         [System.NonSerialized] bool playing, paused;
 
         public bool isPlaying => playing;
@@ -21,6 +20,5 @@ namespace UnityEngine
         public void UnPause() { if (paused) { playing = true; paused = false; } }
         public void Stop() { playing = paused = false; time = 0; }
         public void PlayOneShot(AudioClip clip) { }
-        public void PlayOneShot(AudioClip clip, float volumeScale) { }
     }
 }

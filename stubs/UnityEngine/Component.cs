@@ -19,14 +19,10 @@ public class Component : Object
     public bool CompareTag(string tag) => owner.CompareTag(tag);
 
     public T GetComponent<T>() => owner.GetComponent<T>();
-    public Component GetComponent(Type type) => owner.GetComponent(type);
-    public T[] GetComponents<T>() => owner.GetComponents<T>();
     public T GetComponentInChildren<T>(bool includeInactive = false) => owner.GetComponentInChildren<T>(includeInactive);
     public T[] GetComponentsInChildren<T>(bool includeInactive = false) => owner.GetComponentsInChildren<T>(includeInactive);
-    public T GetComponentInParent<T>(bool includeInactive = false) => owner.GetComponentInParent<T>(includeInactive);
 
     public void SendMessage(string methodName, object value = null) => owner.SendMessage(methodName, value);
-    public void BroadcastMessage(string methodName, object parameter = null) => owner.BroadcastMessage(methodName, parameter);
 
     internal override void DestroyNow()
     {
@@ -69,7 +65,6 @@ public class MonoBehaviour : Behaviour
 
     public Coroutine StartCoroutine(IEnumerator routine)
     {
-        if (routine == null) throw new ArgumentNullException(nameof(routine));
         if (destroyed || !owner.activeInHierarchy)
         {
             Debug.LogError("Coroutine couldn't be started because the game object '" + name + "' is inactive!");

@@ -14,7 +14,6 @@ public sealed class WaitForSeconds : YieldInstruction
 }
 
 public sealed class WaitForFixedUpdate : YieldInstruction { }
-public sealed class WaitForEndOfFrame : YieldInstruction { }
 
 // Like Unity's: an IEnumerator that keeps the coroutine waiting, frame after frame, while keepWaiting.
 public abstract class CustomYieldInstruction : IEnumerator
@@ -27,14 +26,13 @@ public abstract class CustomYieldInstruction : IEnumerator
 
 public sealed class Coroutine : YieldInstruction
 {
-    internal enum Wait { Frame, Seconds, FixedUpdate, EndOfFrame, Routine }
+    internal enum Wait { Frame, Seconds, FixedUpdate }
     internal readonly MonoBehaviour owner;
     internal bool done;
     readonly Stack<IEnumerator> stack = new();
     Wait wait;
     int frame;
     double until;
-    Coroutine other;
 
     internal Coroutine(MonoBehaviour owner, IEnumerator routine) { this.owner = owner; stack.Push(routine); }
 
@@ -46,7 +44,6 @@ public sealed class Coroutine : YieldInstruction
         {
             case Wait.Frame: return phase == Wait.Frame && Time.frameCount > frame;
             case Wait.Seconds: return phase == Wait.Frame && Time.frameCount > frame && Time.now >= until - 1e-6;
-            case Wait.Routine: return phase == Wait.Frame && other.done;
             default: return phase == wait;
         }
     }
@@ -69,31 +66,16 @@ public sealed class Coroutine : YieldInstruction
             }
             var y = top.Current;
             if (y is IEnumerator nested) { stack.Push(nested); continue; }
-            if (y is Coroutine c && c.done) continue;
             frame = Time.frameCount;
-            other = y as Coroutine;
             switch (y)
             {
                 case WaitForSeconds w: wait = Wait.Seconds; until = Time.now + w.seconds; break;
                 case WaitForFixedUpdate: wait = Wait.FixedUpdate; break;
-                case WaitForEndOfFrame: wait = Wait.EndOfFrame; break;
-                case Coroutine: wait = Wait.Routine; break;
                 default: wait = Wait.Frame; break;   // null, 0, or any other object
             }
             return;
         }
     }
 
-    // A finished coroutine resumes at once those that yielded it.
-    void Finish()
-    {
-        done = true;
-        foreach (var co in Engine.coroutines.ToArray())
-            if (co.other == this && co.wait == Wait.Routine && !co.done)
-            {
-                co.other = null;
-                co.wait = Wait.Frame;
-                co.Advance();
-            }
-    }
+    void Finish() { done = true; }
 }

@@ -16,7 +16,6 @@ public static class EngineHost
     // Steps frames until that much unscaled time has passed.
     public static void Run(float seconds)
     {
-        if (frameTime <= 0) throw new InvalidOperationException("EngineHost.frameTime must be positive");
         double end = Time.unscaled + seconds - 1e-6;
         while (Time.unscaled < end) Engine.Frame();
     }
@@ -71,7 +70,6 @@ internal static class Engine
             foreach (var mb in behaviours.ToArray()) if (Started(mb)) Call(mb, "Update");
             RunCoroutines(Coroutine.Wait.Frame);
             foreach (var mb in behaviours.ToArray()) if (mb.live && mb.started) Call(mb, "LateUpdate");
-            RunCoroutines(Coroutine.Wait.EndOfFrame);
             DestroyDue();
         }
         finally { inFrame = false; Time.inFixedStep = false; }

@@ -14,7 +14,6 @@ namespace UnityEngine.Events
         List<UnityAction> calls;
         public void AddListener(UnityAction call) => (calls ??= new List<UnityAction>()).Add(call);
         public void RemoveListener(UnityAction call) => calls?.RemoveAll(c => c == call);
-        public void RemoveAllListeners() => calls?.Clear();
         public void Invoke()
         {
             if (calls == null) return;
@@ -26,9 +25,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0>
     {
         List<UnityAction<T0>> calls;
-        public void AddListener(UnityAction<T0> call) => (calls ??= new List<UnityAction<T0>>()).Add(call);
-        public void RemoveListener(UnityAction<T0> call) => calls?.RemoveAll(c => c == call);
-        public void RemoveAllListeners() => calls?.Clear();
         public void Invoke(T0 arg0)
         {
             if (calls == null) return;
@@ -44,7 +40,6 @@ namespace UnityEngine.EventSystems
     public class PointerEventData : BaseEventData
     {
         public Vector2 position { get; set; }
-        public Vector2 delta { get; set; }
     }
 }
 

@@ -31,7 +31,6 @@ public sealed class GameObject : Object
     public string tag { get; set; } = "Untagged";
     public int layer { get; set; }
     public bool CompareTag(string tag) => this.tag == tag;
-    public GameObject gameObject => this;
 
     public bool activeSelf => active;
     public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
@@ -50,10 +49,6 @@ public sealed class GameObject : Object
     {
         if (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract) throw new ArgumentException("Can't add " + type + " as a component");
         if (typeof(Transform).IsAssignableFrom(type)) return type.IsInstanceOfType(transform) ? transform : null;
-        foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-            foreach (var required in r.types)
-                if (required == typeof(RectTransform)) UseRectTransform();
-                else if (required != null && !required.IsAbstract && GetComponent(required) == null) AddComponent(required);
         Engine.newOwner = this;
         Component c;
         try { c = (Component)Activator.CreateInstance(type, true); }
@@ -70,21 +65,8 @@ public sealed class GameObject : Object
         return c;
     }
 
-    // As in Unity, a UI component turns the object's Transform into a RectTransform.
-    void UseRectTransform()
-    {
-        if (transform is RectTransform) return;
-        Engine.newOwner = this;
-        var rect = new RectTransform();
-        Engine.newOwner = null;
-        rect.TakePlaceOf(transform);
-        transform.destroyed = true;
-        components[0] = transform = rect;
-    }
-
     public T GetComponent<T>() { foreach (var c in components) if (c is T t) return t; return default; }
     public Component GetComponent(Type type) => components.Find(type.IsInstanceOfType);
-    public T[] GetComponents<T>() { var list = new List<T>(); foreach (var c in components) if (c is T t) list.Add(t); return list.ToArray(); }
 
     public T GetComponentInChildren<T>(bool includeInactive = false)
     {

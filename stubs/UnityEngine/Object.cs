@@ -17,7 +17,6 @@ public class Object
     public string name { get => GetName(); set => SetName(value); }
     internal virtual string GetName() => objectName;
     internal virtual void SetName(string value) => objectName = value;
-    public int GetInstanceID() => id;
     public override string ToString() => name + " (" + GetType().FullName + ")";
     public override int GetHashCode() => id;
     public override bool Equals(object other) => other is Object o ? this == o : other == null && !Alive(this);
@@ -32,10 +31,6 @@ public class Object
     public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, null);
     public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone(original, null, (position, rotation));
     public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Clone(original, parent, (position, rotation));
-    public static Object Instantiate(Object original) => Clone(original, null, null);
-    public static Object Instantiate(Object original, Transform parent) => Clone(original, parent, null);
-    public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone(original, null, (position, rotation));
-    public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => Clone(original, parent, (position, rotation));
 
     static Object Clone(Object original, Transform parent, (Vector3 position, Quaternion rotation)? pose)
     {

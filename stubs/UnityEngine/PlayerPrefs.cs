@@ -15,8 +15,5 @@ public static class PlayerPrefs
     public static void SetInt(string key, int value) => values[key] = value;
     public static void SetFloat(string key, float value) => values[key] = value;
     public static void SetString(string key, string value) => values[key] = value ?? "";
-    public static bool HasKey(string key) => values.ContainsKey(key);
-    public static void DeleteKey(string key) => values.Remove(key);
     public static void DeleteAll() => values.Clear();
-    public static void Save() { }
 }

@@ -5,12 +5,9 @@ namespace UnityEngine
 {
     public class Renderer : Component
     {
-        [SerializeField] bool m_Enabled = true;
         [SerializeField] Material m_Material;
         [SerializeField] Bounds m_Bounds;
         [System.NonSerialized] Material instance;
-
-        public bool enabled { get => m_Enabled; set => m_Enabled = value; }
         // Unity's bounds are computed from the mesh; here the host sets them.
         public Bounds bounds { get => m_Bounds; set => m_Bounds = value; }
         public Material sharedMaterial { get => m_Material; set { m_Material = value; instance = null; } }
@@ -29,7 +26,6 @@ namespace UnityEngine
     }
 
     public class MeshRenderer : Renderer { }
-    public class SkinnedMeshRenderer : Renderer { }
 
     public class Material : Object
     {
@@ -45,7 +41,6 @@ namespace UnityEngine
 
     public class Texture2D : Texture
     {
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
     }
 
     public class RenderTexture : Texture

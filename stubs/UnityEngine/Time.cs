@@ -12,7 +12,6 @@ public static class Time
     public static float time => (float)(inFixedStep ? fixedNow : now);
     public static float deltaTime { get => inFixedStep ? fixedDeltaTime : delta; internal set => delta = value; }
     public static float fixedDeltaTime { get; set; } = 0.02f;
-    public static float fixedTime => (float)fixedNow;
     public static float unscaledDeltaTime { get; internal set; }
     public static float unscaledTime => (float)unscaled;
     public static float realtimeSinceStartup => (float)unscaled;

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine;
 
-public enum Space { World, Self }
+public enum Space { Self }
 
 public class Transform : Component, IEnumerable
 {
@@ -40,12 +40,9 @@ public class Transform : Component, IEnumerable
     public Vector3 up => rotation * Vector3.up;
 
     public Transform parent { get => parentTransform; set => SetParent(value, true); }
-    public Transform root => parentTransform == null ? this : parentTransform.root;
     public int childCount => children.Count;
     public Transform GetChild(int index) => children[index];
     public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
-
-    public void SetParent(Transform p) => SetParent(p, true);
 
     public void SetParent(Transform p, bool worldPositionStays)
     {
@@ -69,17 +66,6 @@ public class Transform : Component, IEnumerable
 
     internal void Detach() { parentTransform?.children.Remove(this); parentTransform = null; }
 
-    internal void TakePlaceOf(Transform old)
-    {
-        CopyLocal(old);
-        parentTransform = old.parentTransform;
-        if (parentTransform != null) parentTransform.children[parentTransform.children.IndexOf(old)] = this;
-        children.AddRange(old.children);
-        foreach (var child in children) child.parentTransform = this;
-        old.children.Clear();
-        old.parentTransform = null;
-    }
-
     internal virtual void CopyLocal(Transform source)
     {
         localPos = source.localPos; localRot = source.localRot; localScl = source.localScl;
@@ -102,8 +88,6 @@ public class Transform : Component, IEnumerable
 
     public Vector3 TransformDirection(Vector3 d) => rotation * d;
     public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
-
-    public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
     public void LookAt(Transform target, Vector3 worldUp) => LookAt(target.position, worldUp);
     public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
     public void LookAt(Vector3 worldPosition, Vector3 worldUp)

@@ -3,7 +3,6 @@ using UnityEngine.Events;
 
 namespace UnityEngine.UI
 {
-    [RequireComponent(typeof(RectTransform))]
     public class Graphic : MonoBehaviour
     {
         public Color color = Color.white;
@@ -46,9 +45,6 @@ namespace UnityEngine.UI
         [System.Serializable] public class SliderEvent : UnityEvent<float> { }
         public SliderEvent onValueChanged = new SliderEvent();
         [SerializeField] float m_MinValue, m_MaxValue = 1f, m_Value;
-
-        public float minValue { get => m_MinValue; set { m_MinValue = value; Set(m_Value, false); } }
-        public float maxValue { get => m_MaxValue; set { m_MaxValue = value; Set(m_Value, false); } }
         // Like Unity: clamped, and a change is reported to onValueChanged.
         public float value { get => m_Value; set => Set(value, true); }
 
@@ -64,12 +60,11 @@ namespace UnityEngine.UI
     public class ScrollRect : MonoBehaviour
     {
         public RectTransform content;
-        public float horizontalNormalizedPosition, verticalNormalizedPosition;
+        public float horizontalNormalizedPosition;
     }
 
     public class LayoutGroup : MonoBehaviour { }
     public class HorizontalLayoutGroup : LayoutGroup { }
-    public class VerticalLayoutGroup : LayoutGroup { }
 
     public class Shadow : MonoBehaviour
     {

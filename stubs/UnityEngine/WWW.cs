@@ -10,8 +10,6 @@ namespace UnityEngine
         public override bool keepWaiting => false;
         public bool isDone => true;
         public string error => "no network";
-        public string text => "";
-        public byte[] bytes => new byte[0];
         public Texture2D texture => null;
         public Dictionary<string, string> responseHeaders { get; } = new Dictionary<string, string>();
 
