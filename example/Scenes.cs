@@ -147,7 +147,9 @@ public static class Scenes
         trigger.radius = 1;
 
         var abilities = Obj("Abilities", root.transform).transform;
-        if (wallMovePlayer && hud != null)
+        bool game = hud != null;
+        if (!game) hud = new Hud(); // the menu's player: no HUD, its fields stay null
+        if (wallMovePlayer && game)
         {
             var wall = Ability<WallMoveAbility>(abilities);
             wall.buttonFall = hud.fall.gameObject;
@@ -158,21 +160,21 @@ public static class Scenes
             var move = Ability<MoveAbility>(abilities);
             move.moveSpeed = 2;
         }
-        Stat<Health>(abilities, hud?.health, 100);
-        Stat<Satiety>(abilities, hud?.satiety, 100);
-        Stat<Endurance>(abilities, hud?.endurance, 100);
-        Stat<Sleepinness>(abilities, hud?.sleepiness, 100);
+        Stat<Health>(abilities, hud.health, 100);
+        Stat<Satiety>(abilities, hud.satiety, 100);
+        Stat<Endurance>(abilities, hud.endurance, 100);
+        Stat<Sleepinness>(abilities, hud.sleepiness, 100);
         Ability<RegenerationAbility>(abilities).perLevelRegenerationSpeed = new[] { .5f, 1, 1.5f, 2, 2.5f, 3 };
         var sprint = Ability<SprintAbility>(abilities);
         sprint.perLevelSpeedMultipliers = new[] { 1.5f, 1.75f, 2, 2.25f, 2.5f, 3 };
-        sprint.button = hud?.sprint;
-        if (hud != null) hud.sprint.onClick.AddListener(sprint.Enable);
+        sprint.button = hud.sprint;
+        if (game) hud.sprint.onClick.AddListener(sprint.Enable);
         var sleep = Ability<SleepAbility>(abilities);
         sleep.sleepSprite = new Sprite();
         sleep.triggerCollider = mouth;
         var attack = Ability<AttackAbility>(abilities);
         attack.triggerCollider = mouth;
-        attack.enemyHealthBar = hud?.enemyHealth;
+        attack.enemyHealthBar = hud.enemyHealth;
         Ability<SuperAttackAbility>(abilities).triggerCollider = mouth;
         Ability<PredatorAbility>(abilities).triggerCollider = mouth;
         Ability<EatAbility>(abilities).triggerCollider = mouth;
@@ -182,7 +184,7 @@ public static class Scenes
         makeChild.triggerCollider = mouth;
         makeChild.childsPerBirth = 2;
         makeChild.effectCamera = Obj("BirthCamera", root.transform, false);
-        makeChild.childsTimerBar = hud?.childsTimer;
+        makeChild.childsTimerBar = hud.childsTimer;
         Ability<LayEggAbility>(abilities);
         Ability<GrowEggAbility>(abilities).perLevelGrowTime = new float[] { 10, 8, 6, 5, 4, 3 };
         Ability<AgeAbility>(abilities).ages = new List<Age>(ages);
@@ -190,7 +192,7 @@ public static class Scenes
         skin.renderers = new Renderer[] { body };
         skin.materials = new[] { new Material { name = "Brown" }, new Material { name = "Red", color = Color.red }, new Material { name = "Gold", color = Color.yellow } };
 
-        if (hud != null)
+        if (game)
         {
             var buttons = new Dictionary<Type, Button> {
                 { typeof(SleepAbility), hud.sleep }, { typeof(AttackAbility), hud.attack }, { typeof(SuperAttackAbility), hud.superAttack },
@@ -505,7 +507,7 @@ public static class Scenes
             row.buyButton = Btn("Buy", row.transform, row.Upgrade).gameObject;
             row.priceText = Label("Price", row.transform);
             row.bar = Ui<Bar>("Bar", row.transform);
-            Ui<Image>("Fill", row.bar.transform);
+            row.bar.fill = Ui<Image>("Fill", row.bar.transform);
         }
         return skins;
     }

@@ -86,13 +86,11 @@ public class MenuTests : MenuTest
     public void CountersShowScoresCrystalsAndXpInMenuAndGame()
     {
         PlayerPrefs.SetInt("scores", 70);
-        PlayerPrefs.SetInt("crystals", 5);
-        PlayerPrefs.SetInt("xp", 9);
         foreach (int scene in new[] { 0, 1 })
         {
             Load(scene);
-            var counters = UnityEngine.Object.FindObjectsOfType<CounterUpdater>();   // Scores, Crystals, Xp
-            Assert.Equal(new[] { "70", "5", "9" }, Array.ConvertAll(counters, c => c.GetComponent<Text>().text));
+            var counters = UnityEngine.Object.FindObjectsOfType<CounterUpdater>();   // Scores, Crystals, Xp: nothing earns the last two
+            Assert.Equal(new[] { "70", "0", "0" }, Array.ConvertAll(counters, c => c.GetComponent<Text>().text));
         }
     }
 

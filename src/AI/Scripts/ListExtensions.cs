@@ -5,7 +5,7 @@ public static class ListExtensions {
 
 	public static T RandomItem<T> (this List<T> list)
 	{
-		if(list == null || list.Count == 0)
+		if(list.Count == 0)
 		{
 			return default(T);
 		}

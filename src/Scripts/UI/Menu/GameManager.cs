@@ -46,8 +46,6 @@ namespace LANRIDOR
                 instance = this;
             }
             scores = PlayerPrefs.GetInt("scores", 0);
-            crystals = PlayerPrefs.GetInt("crystals", 0);
-            xp = PlayerPrefs.GetInt("xp", 0);
         }
 
         void Start()
@@ -131,10 +129,7 @@ namespace LANRIDOR
         public void ExitTutorial()
         {
             PlayerPrefs.SetInt("tutorialPassed", 1);
-            if (tutorial != null)
-            {
-                tutorial.SetActive(false);
-            }
+            tutorial.SetActive(false);
             Time.timeScale = 1;
             SetGameState(GameState.Play);
         }

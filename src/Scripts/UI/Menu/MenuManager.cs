@@ -13,8 +13,6 @@ namespace LANRIDOR
         void Awake()
         {
             scores = PlayerPrefs.GetInt("scores", 0);
-            crystals = PlayerPrefs.GetInt("crystals", 0);
-            xp = PlayerPrefs.GetInt("xp", 0);
         }
 
         //очки читаются каждый кадр: покупка в магазине меню видна сразу

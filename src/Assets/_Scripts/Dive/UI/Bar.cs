@@ -8,10 +8,6 @@ public class Bar : MonoBehaviour
     int fillValue;
     public int Fill
     {
-        get
-        {
-            return fillValue;
-        }
         set
         {
             fillValue = value;
@@ -22,10 +18,6 @@ public class Bar : MonoBehaviour
     int maxValue = 1;
     public int MaxValue
     {
-        get
-        {
-            return maxValue;
-        }
         set
         {
             maxValue = value;
@@ -35,18 +27,11 @@ public class Bar : MonoBehaviour
 
     public void Initialize()
     {
-        if (fill == null)
-        {
-            fill = GetComponentInChildren<Image>(true);
-        }
         UpdateFill();
     }
 
     void UpdateFill()
     {
-        if (fill != null)
-        {
-            fill.fillAmount = (float)fillValue / maxValue;
-        }
+        fill.fillAmount = (float)fillValue / maxValue;
     }
 }
