@@ -50,6 +50,7 @@ public class GameTests2 : SceneTest
         Assert.Equal(2, PlayerPrefs.GetInt("grownChildsCount"));
         Assert.Equal(0, PlayerPrefs.GetInt("childsCount"));
         Assert.Equal(2, children[1].animal.transform.localScale.x, 3);
+        Assert.Equal(2, GiveBirth().Length); // grown children let the next female give birth
     }
 
     [Fact]

@@ -29,14 +29,6 @@ public class MissionRuleTests : SceneTest
     }
 
     [Fact]
-    public void GrownChildrenLetTheNextFemaleGiveBirth()
-    {
-        Load(1);
-        GameTests2.Feed(GameTests2.GiveBirth()[0], 3);
-        Assert.Equal(2, GameTests2.GiveBirth().Length);
-    }
-
-    [Fact]
     public void GrownChildrenAreBroughtBackAtTheNextStart()
     {
         PlayerPrefs.SetInt("grownChildsCount", 1);

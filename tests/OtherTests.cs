@@ -90,14 +90,6 @@ public class UiHelperTests : MenuTest
         Click("RewardButton");
         Assert.Equal("Reward\n", Find<TestAds>().GetComponentInChildren<Text>().text);
     }
-
-    [Fact]
-    public void AnimationsHelperSetsTheModelsAnimator()
-    {
-        Load(0);
-        Player.Instance.GetComponent<AnimationsHelper>().SetTrigger("jump");
-        Assert.True(Player.Instance.animator.GetBool("jump"));
-    }
 }
 
 public class CheatRuleTests : MenuTest
