@@ -12,11 +12,11 @@ namespace UnityEngine
         readonly Dictionary<string, float> floats = new Dictionary<string, float>();
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
 
-        public void SetFloat(string name, float value) => floats[name] = value;
-        public float GetFloat(string name) => floats.TryGetValue(name, out float v) ? v : 0f;
-        public void SetBool(string name, bool value) => bools[name] = value;
-        public bool GetBool(string name) => bools.TryGetValue(name, out bool v) && v;
-        public void SetTrigger(string name) => bools[name] = true;
+        public void SetFloat(string name, float value) { floats[name] = value; }
+        public float GetFloat(string name) { float v; return floats.TryGetValue(name, out v) ? v : 0f; }
+        public void SetBool(string name, bool value) { bools[name] = value; }
+        public bool GetBool(string name) { bool v; return bools.TryGetValue(name, out v) && v; }
+        public void SetTrigger(string name) { bools[name] = true; }
     }
 
     public class AnimationClip : Object { }
@@ -39,14 +39,15 @@ namespace UnityEngine
         {
             get
             {
-                if (!states.TryGetValue(name, out var s)) states[name] = s = new AnimationState { name = name };
+                AnimationState s;
+                if (!states.TryGetValue(name, out s)) states[name] = s = new AnimationState { name = name };
                 return s;
             }
         }
 
-        public bool IsPlaying(string name) => playing == name;
+        public bool IsPlaying(string name) { return playing == name; }
         public bool Play(string name) { playing = name; queued.Clear(); return true; }
-        public void CrossFade(string name, float fadeLength = 0.3f) => Play(name);
+        public void CrossFade(string name, float fadeLength = 0.3f) { Play(name); }
 
         public AnimationState CrossFadeQueued(string name, float fadeLength = 0.3f)
         {

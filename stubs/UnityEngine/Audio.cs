@@ -12,7 +12,7 @@ namespace UnityEngine
         public float time;
         [System.NonSerialized] bool playing, paused;
 
-        public bool isPlaying => playing;
+        public bool isPlaying { get { return playing; } }
 
         // As in Unity, a source without a clip does not play.
         public void Play() { playing = clip != null; paused = false; }

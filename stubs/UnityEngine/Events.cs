@@ -12,8 +12,8 @@ namespace UnityEngine.Events
     public class UnityEvent
     {
         List<UnityAction> calls;
-        public void AddListener(UnityAction call) => (calls ??= new List<UnityAction>()).Add(call);
-        public void RemoveListener(UnityAction call) => calls?.RemoveAll(c => c == call);
+        public void AddListener(UnityAction call) { if (calls == null) calls = new List<UnityAction>(); calls.Add(call); }
+        public void RemoveListener(UnityAction call) { if (calls != null) calls.RemoveAll(c => c == call); }
         public void Invoke()
         {
             if (calls == null) return;

@@ -13,11 +13,11 @@ namespace UnityEngine
         public static Vector3 mousePosition { get; set; }
         public static readonly bool[] mouseButtonDown = new bool[3];
         public static readonly bool[] mouseButtonUp = new bool[3];
-        public static bool GetMouseButtonDown(int button) => mouseButtonDown[button];
-        public static bool GetMouseButtonUp(int button) => mouseButtonUp[button];
+        public static bool GetMouseButtonDown(int button) { return mouseButtonDown[button]; }
+        public static bool GetMouseButtonUp(int button) { return mouseButtonUp[button]; }
 
         public static Touch[] touches { get; set; } = new Touch[0];
-        public static int touchCount => touches.Length;
-        public static Touch GetTouch(int index) => touches[index];
+        public static int touchCount { get { return touches.Length; } }
+        public static Touch GetTouch(int index) { return touches[index]; }
     }
 }

@@ -13,7 +13,7 @@ namespace UnityEngine
     public static class Physics
     {
         public const int DefaultRaycastLayers = -5;
-        public static Vector3 gravity => new Vector3(0, -9.81f, 0);
+        public static Vector3 gravity { get { return new Vector3(0, -9.81f, 0); } }
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity,
             int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
@@ -27,7 +27,7 @@ namespace UnityEngine
     public class Collider : Component
     {
         [SerializeField] bool m_IsTrigger;
-        public bool isTrigger { get => m_IsTrigger; set => m_IsTrigger = value; }
+        public bool isTrigger { get { return m_IsTrigger; } set { m_IsTrigger = value; } }
     }
 
     public class BoxCollider : Collider { }

@@ -9,8 +9,8 @@ namespace UnityEngine
         [SerializeField] Bounds m_Bounds;
         [System.NonSerialized] Material instance;
         // Unity's bounds are computed from the mesh; here the host sets them.
-        public Bounds bounds { get => m_Bounds; set => m_Bounds = value; }
-        public Material sharedMaterial { get => m_Material; set { m_Material = value; instance = null; } }
+        public Bounds bounds { get { return m_Bounds; } set { m_Bounds = value; } }
+        public Material sharedMaterial { get { return m_Material; } set { m_Material = value; instance = null; } }
 
         // Like Unity: the first read makes this renderer's own copy of the shared material.
         public Material material
@@ -21,7 +21,7 @@ namespace UnityEngine
                     instance = m_Material = m_Material != null ? new Material(m_Material) : new Material();
                 return instance;
             }
-            set => sharedMaterial = value;
+            set { sharedMaterial = value; }
         }
     }
 
@@ -57,11 +57,13 @@ namespace UnityEngine
         public RenderTexture targetTexture;
 
         // The first active, enabled camera tagged "MainCamera".
-        public static Camera main =>
-            FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.gameObject.activeInHierarchy && c.CompareTag("MainCamera"));
+        public static Camera main
+        {
+            get { return FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.gameObject.activeInHierarchy && c.CompareTag("MainCamera")); }
+        }
 
-        public int pixelWidth => targetTexture != null ? targetTexture.width : Screen.width;
-        public int pixelHeight => targetTexture != null ? targetTexture.height : Screen.height;
+        public int pixelWidth { get { return targetTexture != null ? targetTexture.width : Screen.width; } }
+        public int pixelHeight { get { return targetTexture != null ? targetTexture.height : Screen.height; } }
     }
 
     // The host sets the size.

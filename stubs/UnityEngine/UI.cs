@@ -6,7 +6,7 @@ namespace UnityEngine.UI
     public class Graphic : MonoBehaviour
     {
         public Color color = Color.white;
-        public RectTransform rectTransform => transform as RectTransform;
+        public RectTransform rectTransform { get { return transform as RectTransform; } }
     }
 
     public class MaskableGraphic : Graphic { }
@@ -46,7 +46,7 @@ namespace UnityEngine.UI
         public SliderEvent onValueChanged = new SliderEvent();
         [SerializeField] float m_MinValue, m_MaxValue = 1f, m_Value;
         // Like Unity: clamped, and a change is reported to onValueChanged.
-        public float value { get => m_Value; set => Set(value, true); }
+        public float value { get { return m_Value; } set { Set(value, true); } }
 
         void Set(float v, bool notify)
         {

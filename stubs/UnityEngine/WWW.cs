@@ -7,12 +7,12 @@ namespace UnityEngine
     {
         public WWW(string url) { }
 
-        public override bool keepWaiting => false;
-        public bool isDone => true;
-        public string error => "no network";
-        public Texture2D texture => null;
+        public override bool keepWaiting { get { return false; } }
+        public bool isDone { get { return true; } }
+        public string error { get { return "no network"; } }
+        public Texture2D texture { get { return null; } }
         public Dictionary<string, string> responseHeaders { get; } = new Dictionary<string, string>();
 
-        public AudioClip GetAudioClip(bool threeD, bool stream, AudioType audioType) => null;
+        public AudioClip GetAudioClip(bool threeD, bool stream, AudioType audioType) { return null; }
     }
 }
