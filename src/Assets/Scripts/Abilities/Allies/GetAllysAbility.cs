@@ -22,11 +22,16 @@ public class GetAllysAbility : Ability
 		for (int i = 0; i < alliesCount; i++)
 		{
 			GameObject bot = Instantiate(GamePrefabs.Instance.allys.RandomItem(), animal.transform.position.RandomizeXZ(1), Quaternion.identity);
-			AllyAbility ally = bot.GetComponent<Animal>().GetAbility<AllyAbility>();
-			ally.SetAlly(animal);
-			ally.isAlly = true;
-			allies.Add(ally);
+			Follow(bot.GetComponent<Animal>().GetAbility<AllyAbility>());
 		}
+	}
+
+	//только набранные союзники считаются (детёныши следуют без этого)
+	void Follow(AllyAbility ally)
+	{
+		ally.SetAlly(animal);
+		ally.isAlly = true;
+		allies.Add(ally);
 	}
 
 	public override bool CheckItem(GameObject item)
@@ -37,9 +42,7 @@ public class GetAllysAbility : Ability
 		AllyAbility ally = a.GetAbility<AllyAbility>();
 		if (ally == null || ally.isAlly || a.GetAbility<ChildAbility>() != null || a.GetAbility<Health>().Value == 0) return false;
 
-		ally.SetAlly(animal);
-		ally.isAlly = true;
-		allies.Add(ally);
+		Follow(ally);
 		alliesCount++;
 		PlayerPrefs.SetInt("alliesCount", alliesCount);
 		return true;
