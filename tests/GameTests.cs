@@ -9,17 +9,9 @@ public class GameTests : SceneTest
 {
     internal static Player P => Player.Instance;
     internal static T Ab<T>() where T : Ability => P.GetAbility<T>();
-    static PlayerTriggerCollider Mouth => Find<PlayerTriggerCollider>();
 
     // A bot of the game's world, by its prefab's name.
     internal static Bot Bot(string name) => Object.FindObjectsOfType<Bot>().First(b => b.name == name + "(Clone)");
-
-    // A player can only press a button that is shown and not cooling down.
-    static void Click(Button button)
-    {
-        Assert.True(button.gameObject.activeInHierarchy && button.interactable);
-        button.onClick.Invoke();
-    }
 
     static void Push(float horizontal, float vertical)
     {

@@ -6,8 +6,6 @@ using Xunit;
 
 public class GameTests2 : SceneTest
 {
-    public static PlayerTriggerCollider Mouth => Player.Instance.GetComponentInChildren<PlayerTriggerCollider>();
-
     static T[] All<T>() where T : Object => Object.FindObjectsOfType<T>();
 
     // A recruited female brought home gives birth to two children (scene loaded).
@@ -16,9 +14,7 @@ public class GameTests2 : SceneTest
         var female = All<AllyAbility>().First(a => !a.GetAbility<ChildAbility>());
         Enter(Mouth, female.animal.gameObject);
         Enter(Mouth, Scenes.home);
-        var button = Player.Instance.GetAbility<MakeChildAbility>().button;
-        Assert.True(button.gameObject.activeSelf);
-        button.onClick.Invoke();
+        Click(Player.Instance.GetAbility<MakeChildAbility>().button);
         EngineHost.Run(7);
         return All<ChildAbility>().Where(c => c.active).ToArray(); // grown children keep theirs, switched off
     }

@@ -44,8 +44,8 @@ public class MissionRuleTests : SceneTest
     {
         Load(1);
         var female = Object.FindObjectsOfType<AllyAbility>()[0];
-        Enter(GameTests2.Mouth, female.animal.gameObject);
-        Enter(GameTests2.Mouth, Scenes.home);
+        Enter(Mouth, female.animal.gameObject);
+        Enter(Mouth, Scenes.home);
         female.GetAbility<Health>().ApplyDamage(1000, true);
         var makeChild = Player.Instance.GetAbility<MakeChildAbility>();
         makeChild.button.onClick.Invoke();

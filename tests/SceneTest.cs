@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using UnityStandardAssets.CrossPlatformInput;
 using Xunit;
 
@@ -40,6 +41,15 @@ public abstract class SceneTest : IDisposable
     protected static T Find<T>() where T : UnityEngine.Object
     {
         return UnityEngine.Object.FindObjectOfType<T>();
+    }
+
+    protected static PlayerTriggerCollider Mouth => Player.Instance.GetComponentInChildren<PlayerTriggerCollider>();
+
+    // A player can only press a button that is shown and not cooling down.
+    protected static void Click(Button button)
+    {
+        Assert.True(button.gameObject.activeInHierarchy && button.interactable);
+        button.onClick.Invoke();
     }
 
     // The physics engine's trigger messages, sent as the host does.
