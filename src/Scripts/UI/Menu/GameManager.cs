@@ -55,10 +55,7 @@ namespace LANRIDOR
             if (PlayerPrefs.GetInt("tutorialPassed", 0) == 0)
             {
                 SetGameState(GameState.Tutorial);
-                if (tutorial != null)
-                {
-                    tutorial.SetActive(true);
-                }
+                tutorial.SetActive(true);
             }
             else
             {
