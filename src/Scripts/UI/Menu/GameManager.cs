@@ -55,7 +55,10 @@ namespace LANRIDOR
             if (PlayerPrefs.GetInt("tutorialPassed", 0) == 0)
             {
                 SetGameState(GameState.Tutorial);
-                tutorial.SetActive(true);
+                if (tutorial != null)
+                {
+                    tutorial.SetActive(true);
+                }
             }
             else
             {
