@@ -52,7 +52,9 @@ public class MenuTests : MenuTest
     {
         PlayerPrefs.SetInt("scores", 1000);
         Load(0);
+        PlayerPrefs.SetInt("tutorialPassed", 0);
         Click("Grow");
+        EngineHost.Step();
         Assert.Equal(750, PlayerPrefs.GetInt("scores"));
         Assert.Equal(1.5f, Player.Instance.transform.localScale.x);
 
