@@ -198,6 +198,8 @@ public class GameTests : SceneTest
         Assert.Equal(50, GameManager.Instance.scores);
         EngineHost.Step();
         Assert.False(Ab<EatAbility>().button.gameObject.activeSelf); // the eaten carcass is not taken again
+        Assert.False(Ab<GrabAbility>().button.gameObject.activeSelf);
+        Assert.NotEqual(new Vector3(1, 0, .5f), beetle.transform.position);
 
         EngineHost.Run(1.5f); // the eaten carcass is gone: a new carcass can be grabbed
         var spider = Bot("Spider");

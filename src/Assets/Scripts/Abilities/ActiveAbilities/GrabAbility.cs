@@ -18,7 +18,7 @@ public class GrabAbility : ActiveAbility
 
     public override bool CheckItem(GameObject item)
     {
-        if (carrying || !item.CompareTag("food") || item.GetComponent<Animal>() == null)
+        if (carrying || !item.CompareTag("food") || item.GetComponent<Animal>() == null || Food.Check(item).progress >= 1)
             return false;
 
         carcass = Food.Check(item);
@@ -50,6 +50,11 @@ public class GrabAbility : ActiveAbility
         base.Update();
 
         //туша съедена или уничтожена: нести больше нечего
+        if (carcass != null && carcass.progress >= 1)
+        {
+            RemoveActivator(carcass.gameObject);
+            carcass = null;
+        }
         if (carcass == null)
             carrying = false;
         else if (carrying)
