@@ -74,6 +74,11 @@ public class GameTests : SceneTest
         Ab<Sleepinness>().Value = 6; // falls to 5 and the player falls asleep
         EngineHost.Run(5);
         Assert.Equal(0, Time.timeScale);
+
+        Find<SceneSwaper>().NextScene(); // the menu button mid-sleep, then Play
+        Find<SceneSwaper>().NextScene();
+        EngineHost.Step();
+        Assert.Equal(1, Time.timeScale);
     }
 
     [Fact]

@@ -50,6 +50,7 @@ namespace LANRIDOR
 
         void Start()
         {
+            Time.timeScale = 1;
             ShowMoney();
 
             if (PlayerPrefs.GetInt("tutorialPassed", 0) == 0)
