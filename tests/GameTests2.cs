@@ -50,6 +50,20 @@ public class GameTests2 : SceneTest
     }
 
     [Fact]
+    public void TheMotherIsTheRecruitedFemaleNotAChildAndLeavesTheAlliesOnce()
+    {
+        PlayerPrefs.SetInt("childsCount", 1); // a child of the last game follows the player
+        Load(1);
+        var mother = GameTests.Bot("Female");
+        GiveBirth();
+        Assert.Equal(0, PlayerPrefs.GetInt("alliesCount"));
+        Assert.True(Assert.Single(Player.Instance.GetAbility<GetAllysAbility>().allies).GetAbility<ChildAbility>());
+
+        mother.GetAbility<Health>().ApplyDamage(100, true);
+        Assert.Equal(0, PlayerPrefs.GetInt("alliesCount"));
+    }
+
+    [Fact]
     public void LaidEggHatchesTwoAlliesAfterItsGrowTime()
     {
         Load(1);

@@ -37,6 +37,10 @@ public class MissionRuleTests : SceneTest
         var child = GameTests.Bot("Child").transform;
         Assert.Equal(new Vector3(1, 0, 2), child.position);
         Assert.Equal(2, child.localScale.x, 3);
+
+        child.GetComponent<Animal>().GetAbility<Health>().ApplyDamage(1000, true);
+        Assert.Equal(0, PlayerPrefs.GetInt("grownChildsCount"));
+        Assert.Equal(0, PlayerPrefs.GetInt("childsCount"));
     }
 
     [Fact]

@@ -32,7 +32,7 @@ public class MakeChildAbility : ActiveAbility
 	List<ChildAbility> childs;
 	public int childsCount;
 
-	List<GrownChild> grownChilds;
+	public List<GrownChild> grownChilds;
 	int feedTimes = 0;
 
 	public override void AbilityStart()
@@ -68,7 +68,7 @@ public class MakeChildAbility : ActiveAbility
 
 		home = (activators[0] as GameObject).transform;
 
-		var female = getAllysAbility.allies.RandomItem();
+		var female = getAllysAbility.allies.FindAll(o => o.gameObject.activeSelf && o.GetAbility<ChildAbility>() == null).RandomItem();
 
 		if (female == null || home == null)
 		{

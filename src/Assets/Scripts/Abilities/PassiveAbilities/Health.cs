@@ -142,16 +142,19 @@ public class Health : StatAbility
             if(ally)
             {
                 ChildAbility child = GetAbility<ChildAbility>();
-                if(child)
+                if(child && child.parent.grownChilds.Exists(o => o.child == child))
+                {
+                    child.parent.RemoveGrownChild(child);
+                }
+                else if(child)
                 {
                     child.parent.childsCount--;
 
                     PlayerPrefs.SetInt("childsCount", child.parent.childsCount);
                 }
-                if(ally.isAlly)
+                GetAllysAbility followers = Player.Instance.GetAbility<GetAllysAbility>();
+                if(followers.allies.Remove(ally) && ally.isAlly)
                 {
-                    GetAllysAbility followers = Player.Instance.GetAbility<GetAllysAbility>();
-                    followers.allies.Remove(ally);
                     followers.alliesCount--;
                     PlayerPrefs.SetInt("alliesCount", followers.alliesCount);
                 }
