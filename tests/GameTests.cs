@@ -168,6 +168,7 @@ public class GameTests : SceneTest
         female.GetAbility<Health>().ApplyDamage(100, true);
         Bot("Child").GetAbility<Health>().ApplyDamage(100, true);
         Assert.Equal(0, PlayerPrefs.GetInt("alliesCount"));
+        Assert.Equal(0, PlayerPrefs.GetInt("childsCount")); // a child grown at the start was still counted in childsCount
         Assert.Empty(Ab<GetAllysAbility>().allies);
 
         Ab<Health>().ApplyDamage(100, false);
