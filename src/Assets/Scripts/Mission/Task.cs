@@ -47,6 +47,7 @@ public class Task {
     }
     public void ResetProgress() {
         progress = 0;
+        completed = false;
     }
     public bool SetProgress(TaskType progressType, int count)
     {
@@ -57,6 +58,7 @@ public class Task {
 
         if (progress >= neededProgress)
         {
+            completed = true;
             LANRIDOR.GameManager.Instance.AddMoney(50);
             Mission.Instance.NextTask();
 

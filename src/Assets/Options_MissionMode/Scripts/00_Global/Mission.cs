@@ -24,6 +24,7 @@ public class Mission : MonoBehaviour
     public int winReward;
 
     GamePrefabs gamePrefabs;
+    TaskType lastTaskType = TaskType.None;
 
     public static bool Progress(TaskType progressType, int count)
     {
@@ -63,12 +64,9 @@ public class Mission : MonoBehaviour
                 currentTask = 1;
                 PlayerPrefs.SetInt("Mission_"+name+"_progress", 1);
             }
-            else
+            while (currentTask >= tasks.Count)
             {
-                while (currentTask >= tasks.Count)
-                {
-                    Generate();
-                }
+                Generate();
             }
         }
         
@@ -84,7 +82,6 @@ public class Mission : MonoBehaviour
     {
         int level = PlayerPrefs.GetInt("difficulty", 1);
 
-        TaskType lastTaskType = TaskType.None;
         TaskType tType = TaskType.None;
 
         while (tType == TaskType.None || tType == lastTaskType)

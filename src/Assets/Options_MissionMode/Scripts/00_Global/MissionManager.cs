@@ -38,7 +38,7 @@ public class MissionManager : MonoBehaviour
 
     void Awake()
     {
-        if ((bool)LANRIDORFlurry.Instance) LANRIDORFlurry.Instance.pSetEventStr("Start Mode Free");
+        if ((bool)LANRIDORFlurry.Instance && PlayerPrefs.GetInt("MissionsMode") != 1) LANRIDORFlurry.Instance.pSetEventStr("Start Mode Free");
         else if ((bool)LANRIDORFlurry.Instance) LANRIDORFlurry.Instance.pSetEventStr("Start Mode Missions");
 
         missionMode = PlayerPrefs.GetInt("MissionsMode") == 1 ? true : true;
@@ -77,11 +77,11 @@ public class MissionManager : MonoBehaviour
     {
         if (missionMode)
         {
-            for (int i = 1; i < Mission.Instance.tasks.Count; i++)
+            for (int i = 0; i < Mission.Instance.tasks.Count; i++)
             {
                 Mission.Instance.tasks[i].ResetProgress();
             }
-            Mission.Instance.currentTask = 0;
+            Mission.Instance.currentTask = -1;
             Mission.Instance.NextTask();
         }
     }
