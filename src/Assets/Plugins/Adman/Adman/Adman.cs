@@ -132,8 +132,14 @@ namespace Adman {
 					loader.OnFail += delegate(string msg) {
 						imageLoaded = Adman.ERROR;
 						Debug.Log (string.Format ("{0}, {1}", Tag, msg));
+						if (mediaLoaded == LOADED)
+							Prepared ();
+						if (mediaLoaded == ERROR)
+							ChangeState (AdmanState.MissingAd);
 					};
 					loader.Get (data.banner.src);
+				} else {
+					imageLoaded = LOADED;
 				}
 			};
 
@@ -188,10 +194,11 @@ namespace Adman {
 				if ((imageLoaded == LOADED) || (imageLoaded == ERROR))
 					Prepared ();
 			} else {
-				if (indMp3 == -1) {
+				if (indMp3 == -1 && data.sound.src.IndexOf (".mp3") > -1) {
 					data.sound.src = data.sound.src.Replace(".mp3",".ogg");
 					PreparePlayer ();
 				} else {
+					mediaLoaded = ERROR;
 					if ((imageLoaded == LOADED) || (imageLoaded == ERROR))
 						ChangeState (AdmanState.MissingAd);		
 				}
@@ -445,7 +452,9 @@ namespace Adman {
             }
 
             data = null;
-            stat = null;
+            stat = new AdmanStat (parent);
+            mediaLoaded = INIT_STATE;
+            imageLoaded = INIT_STATE;
             positionValue = 0;
 			image = null;
 			Debug.Log ("Clean banner image");
