@@ -30,6 +30,10 @@ public class GameTests : SceneTest
         Assert.Equal(2 * .707f, new Vector2(v.x, v.z).magnitude, 2);
         Assert.Equal(90 * .707f, P.transform.eulerAngles.y, 0);
         Assert.True(P.animator.GetFloat("moveForward") > .3f);
+
+        Ab<MoveAbility>().moveSound = new AudioClip(); // the body moves a metre a second: its move sound starts
+        for (int i = 0; i < 3; i++) { P.transform.position += Vector3.forward * Time.deltaTime; EngineHost.Step(); }
+        Assert.True(P.audioSource.isPlaying);
     }
 
     [Fact]
@@ -212,7 +216,12 @@ public class GameTests : SceneTest
         var spider = Bot("Spider");
         spider.GetAbility<Health>().ApplyDamage(100, true);
         Enter(Mouth, spider.gameObject);
+        Scenes.human.GetComponent<Animal>().GetAbility<Health>().ApplyDamage(1000, true);
+        Enter(Mouth, Scenes.human);
+        Exit(Mouth, spider.gameObject); // the carcass not taken leaves; the human's is still in reach
         Click(Ab<GrabAbility>().button);
+        EngineHost.Step();
+        Assert.Equal(P.transform.position + P.transform.forward * .5f, Scenes.human.transform.position);
     }
 
     [Fact]

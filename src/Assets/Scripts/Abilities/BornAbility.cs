@@ -149,7 +149,7 @@ public class MakeChildAbility : ActiveAbility
 
 		UIController.Instance.FadeTo(new Color(0, 0, 0, 0), 1);
 
-		int count = Random.Range(1, childsPerBirth);
+		int count = Random.Range(0, childsPerBirth);
 		for (int i = 0; i < count + 1; i++)
 		{
 			MakeChild(female);

@@ -72,6 +72,7 @@ public class MoveAbility : PassiveAbility
 					animal.audioSource.clip = moveSound;
 					animal.audioSource.volume = 10;
 					animal.audioSource.UnPause();
+					if (!animal.audioSource.isPlaying) animal.audioSource.Play();
 				}
 			}
 			else if (velocity < 0.3f)

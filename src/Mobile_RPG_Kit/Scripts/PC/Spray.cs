@@ -40,6 +40,7 @@ public class Spray : MonoBehaviour {
 		if(animal != null && _animal == animal){
 			animal = null;
 			audio.Stop();
+			if(attackCoroutine != null) { StopCoroutine(attackCoroutine); moveAbility.speedMultiplyer *= 2; attackCoroutine = null; }
 		}
 
 	}

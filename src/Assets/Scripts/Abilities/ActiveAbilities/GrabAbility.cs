@@ -28,7 +28,7 @@ public class GrabAbility : ActiveAbility
 
     public override void UncheckItem(GameObject item)
     {
-        if (!carrying && RemoveActivator(item))
+        if (!carrying && RemoveActivator(item) && Food.Check(item) == carcass)
         {
             carcass = null;
         }
@@ -38,6 +38,8 @@ public class GrabAbility : ActiveAbility
     {
         base.Act();
 
+        if (carcass == null && activators.Count > 0)
+            carcass = Food.Check(activators[0] as GameObject);
         if (carcass == null)
             return;
 

@@ -46,7 +46,7 @@ public class SuperAttackAbility : ActiveAbility
             foreach (GameObject o in triggerCollider.collidedObjects)
             {
                 if (o == null)
-                    return;
+                    continue;
 
                 Animal animal = o.GetComponent<Animal>();
 
