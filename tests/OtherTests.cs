@@ -46,6 +46,27 @@ public class UiHelperTests : MenuTest
         Input.touches = new Touch[0];
         EngineHost.Step();
         Assert.True(zoom.scrollRect.enabled);
+
+        zoom.enabled = false; // the default limits, from 1 to 7
+        var pinch = zoom.gameObject.AddComponent<PinchZoom>();
+        pinch.scrollRect = zoom.scrollRect;
+        Input.touches = new[] { new Touch(), new Touch { position = new Vector2(400, 0), deltaPosition = new Vector2(200, 0) } };
+        EngineHost.Step();
+        Assert.Equal(2 + 200 * .5f / Screen.width, zoom.transform.localScale.x, 4);
+    }
+
+    [Fact]
+    public void AnimationsHelperPlaysAnActionAndSendsItsEventsToTheAnimatedObject()
+    {
+        Load(0);
+        var model = new GameObject("Model");
+        model.AddComponent<Animation>();
+        var helper = model.AddComponent<AnimationsHelper>();
+        helper.actions = new[] { new CharacterAction { name = "attack", animationName = "Attack", interrupt = true,
+            events = new[] { new CharacterAction.AnimationEvent { functionName = "Hit" } } } };
+        helper.SetTrigger("attack");
+        Assert.True(helper.animation.IsPlaying("Attack"));
+        Assert.Equal(model, helper.actions[0].events[0].go);
     }
 
     [Fact]

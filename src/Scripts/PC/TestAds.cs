@@ -33,7 +33,8 @@ public class TestAds : MonoBehaviour {
     {
         charText.text += ok ? "Загружены данные по Crosspromo и Youtube\n" : "Не загружены данные по Crosspromo и Youtube\n";
         adsLoaded = true;
-        loadingPanel.SetActive(false);
+        if (balanceLoaded)
+            loadingPanel.SetActive(false);
     }
 
     void OnLoad(string id, bool succsess)

@@ -45,7 +45,7 @@ public class SettingsManager : MonoBehaviour
     {
         soundVolume = PlayerPrefs.GetFloat("soundVolume", 1);
         musicVolume = PlayerPrefs.GetFloat("musicVolume", 1);
-        soundSlider.value = soundVolume;
-        musicSlider.value = musicVolume;
+        if (soundSlider != null) soundSlider.value = soundVolume;
+        if (musicSlider != null) musicSlider.value = musicVolume;
     }
 }

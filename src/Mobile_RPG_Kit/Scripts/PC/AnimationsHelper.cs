@@ -78,8 +78,9 @@ public class AnimationsHelper : MonoBehaviour {
 		for (int i = 0; i < actions.Length; i++) {
 
 			if(actions[i].name == _name){
+				bool played = PlayAnimation(actions[i]);
 				actions[i].Act();
-				if(PlayAnimation(actions[i]))
+				if(played)
 					currentAction = actions[i];
 				break;
 			}

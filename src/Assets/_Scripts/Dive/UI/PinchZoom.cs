@@ -6,8 +6,8 @@ public class PinchZoom : MonoBehaviour
 
     public float perspectiveZoomSpeed = 0.5f;
     public float orthoZoomSpeed = 0.5f;
-    public float minZoom = 7;
-    public float maxZoom = 1;
+    public float minZoom = 1;
+    public float maxZoom = 7;
 
     public float screenScale;
 

@@ -39,6 +39,11 @@ public class StatBar : MonoBehaviour
         }
     }
 
+    void OnDisable()
+    {
+        faderCoroutine = null;
+    }
+
     void Update()
     {
         Vector2 tempSize = bar.rectTransform.sizeDelta;

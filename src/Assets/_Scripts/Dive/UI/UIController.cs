@@ -88,6 +88,8 @@ public class UIController : MonoBehaviour
             StopCoroutine(progressBarCoroutine);
         }
 
+        progressBarIcon.sprite = sprite;
+
         if(targetValue > 1)
         {
             targetValue = 1;
@@ -198,6 +200,7 @@ public class UIController : MonoBehaviour
         }
 
         targetBar.gameObject.SetActive(false);
+        Destroy(targetBar.gameObject);
     }
 
     Coroutine fadeCoroutine;
