@@ -28,7 +28,7 @@ public class GrabAbility : ActiveAbility
 
     public override void UncheckItem(GameObject item)
     {
-        if (!carrying && RemoveActivator(item) && Food.Check(item) == carcass)
+        if (!carrying && RemoveActivator(item))
         {
             carcass = null;
         }
