@@ -196,6 +196,7 @@ namespace Adman {
 			} else {
 				if (indMp3 == -1 && data.sound.src.IndexOf (".mp3") > -1) {
 					data.sound.src = data.sound.src.Replace(".mp3",".ogg");
+					mediaLoaded = INIT_STATE;
 					PreparePlayer ();
 				} else {
 					mediaLoaded = ERROR;
