@@ -30,6 +30,7 @@ public class Mannequin : Animal
         else
         {
             mannequin = shopItem.mannequin;
+            Destroy(mannequin.texture);
         }
 
         if (shopItem.mannequinTarget == null)
