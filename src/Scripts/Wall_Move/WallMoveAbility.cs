@@ -69,7 +69,7 @@ public class WallMoveAbility : MoveAbility {
         RaycastHit hit = default(RaycastHit);
         Ray selfToGroundRay = new Ray(transform.position, transform.up * -1f);
 
-        for (float length = raycastLength; length < 1 && hit.collider == null; length += animalRadius * 4) {
+        for (float length = raycastLength; length < raycastLength * 2 && hit.collider == null; length += animalRadius * 4) {
             for (float yDir = 1; !Physics.Raycast(selfToGroundRay, out hit, length, raycastMask, QueryTriggerInteraction.Ignore) && yDir >= 0; yDir -= .2f) {
                 Debug.DrawRay(selfToGroundRay.origin, selfToGroundRay.direction);
 
