@@ -25,7 +25,9 @@ public class MissionRuleTests : SceneTest
         Assert.False(children[0]);
         Assert.Empty(Object.FindObjectsOfType<ChildAbility>());
         Assert.Equal("All your childs starved to death.", GameManager.Instance.infoText.text);
-        Assert.Equal(0, PlayerPrefs.GetInt("childsCount")); // the dead children do not come back at the next start
+        Assert.Equal(0, PlayerPrefs.GetInt("childsCount"));
+        Load(1);
+        Assert.Empty(Object.FindObjectsOfType<ChildAbility>()); // the dead children do not come back at the next start
         Assert.Equal(0, Mission.Instance.currentTask); // the mission starts over from its first task
         Assert.Equal(2, GameTests2.GiveBirth().Length); // the next female can give birth
     }
