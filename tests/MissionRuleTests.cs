@@ -26,10 +26,10 @@ public class MissionRuleTests : SceneTest
         Assert.Empty(Object.FindObjectsOfType<ChildAbility>());
         Assert.Equal("All your childs starved to death.", GameManager.Instance.infoText.text);
         Assert.Equal(0, PlayerPrefs.GetInt("childsCount"));
-        Load(1);
-        Assert.Empty(Object.FindObjectsOfType<ChildAbility>()); // the dead children do not come back at the next start
         Assert.Equal(0, Mission.Instance.currentTask); // the mission starts over from its first task
         Assert.Equal(2, GameTests2.GiveBirth().Length); // the next female can give birth
+        Load(1);
+        Assert.Equal(2, Object.FindObjectsOfType<ChildAbility>().Length); // at the next start only the living children come back
     }
 
     [Fact]
