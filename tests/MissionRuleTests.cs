@@ -21,13 +21,17 @@ public class MissionRuleTests : SceneTest
     {
         Load(1);
         var children = GameTests2.GiveBirth();
+        GameTests2.Feed(children[0], 2);
         EngineHost.Run(61);
         Assert.False(children[0]);
         Assert.Empty(Object.FindObjectsOfType<ChildAbility>());
         Assert.Equal("All your childs starved to death.", GameManager.Instance.infoText.text);
         Assert.Equal(0, PlayerPrefs.GetInt("childsCount"));
         Assert.Equal(0, Mission.Instance.currentTask); // the mission starts over from its first task
-        Assert.Equal(2, GameTests2.GiveBirth().Length); // the next female can give birth
+        var next = GameTests2.GiveBirth();
+        Assert.Equal(2, next.Length); // the next female can give birth
+        GameTests2.Feed(next[0], 1);
+        Assert.True(next[0].active); // the starved litter's feedings do not count for the next
         Load(1);
         Assert.Equal(2, Object.FindObjectsOfType<ChildAbility>().Length); // at the next start only the living children come back
     }

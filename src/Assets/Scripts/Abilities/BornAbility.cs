@@ -295,6 +295,7 @@ public class MakeChildAbility : ActiveAbility
 			Destroy(child.gameObject);
 		}
 		childs.Clear();
+		feedTimes = 0;
 		GameManager.Instance.ShowInfo("All your childs starved to death.");
 		MissionManager.Instance.Reset();
 		childsTimerBar.gameObject.SetActive(false);
